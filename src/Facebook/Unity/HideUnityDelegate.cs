@@ -1,0 +1,7 @@
+namespace Facebook.Unity
+{
+    /// <summary>
+    /// Delegate to pause unity.
+    /// </summary>
+    public delegate void HideUnityDelegate(bool isUnityShown);
+}

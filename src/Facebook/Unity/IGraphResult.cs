@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    /// <summary>
+    /// Result of a graph api call.
+    /// </summary>
+    public interface IGraphResult : IResult
+    {
+        /// <summary>
+        /// Gets the result list.
+        /// </summary>
+        /// <value>The result list.</value>
+        IList<object> ResultList { get; }
+
+        /// <summary>
+        /// Gets the texture.
+        /// </summary>
+        /// <value>The texture.</value>
+        Texture2D Texture { get; }
+    }
+}

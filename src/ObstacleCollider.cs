@@ -1,0 +1,7 @@
+using UnityEngine;
+using Egyxos.Runner;
+
+public class ObstacleCollider : CachedBehaviour
+{
+	public Obstacle obstacle;	
+}

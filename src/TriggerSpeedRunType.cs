@@ -1,0 +1,23 @@
+public enum TriggerSpeedRunType {
+
+	/// <summary>
+	/// NONE is listed first, so it is 0 and the default of an unset field.
+	/// </summary>
+	NONE,
+	JUMP,
+	LANE_LEFT,
+	LANE_CENTER,
+	LANE_RIGHT,
+	LANE_LEFT_LANE_RIGHT,
+    FORWARD,
+	ROTATE_LEFT,
+	ROTATE_RIGHT,
+	ROTATE_LEFT_FORWARD,
+	ROTATE_RIGHT_FORWARD,
+	ROTATE_LEFT_ROTATE_RIGHT,
+	ROTATE_LEFT_ROTATE_RIGHT_FORWARD,
+    SLIDE,
+    ROTATE_LEFT_SLIDE,
+    ROTATE_RIGHT_SLIDE,
+    ROTATE_LEFT_ROTATE_RIGHT_SLIDE
+}
