@@ -90,7 +90,7 @@ public class CloudStorageMenu : Menu
         }
     }
 
-    public override void Exit(Action callback)
+    public override void Exit(Action callback = null)
     {
         this.endCallback = callback;
 

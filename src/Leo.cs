@@ -670,6 +670,10 @@ public class Leo : CachedBehaviour
 				}
 				break;
 
+			case "Bat":
+				underBat = true;
+				break;
+
 			case "Ravine":
 				ravine = true;
 				break;
@@ -779,15 +783,14 @@ public class Leo : CachedBehaviour
 				break;
 
 			case Collectible.Type.FIRE_GEM:
-				// The fire and water gem HUD calls are swapped relative to the gem types.
-				game.menuController.hud.GemHolderSetWaterGem();
+				game.menuController.hud.GemHolderSetFireGem();
 				game.fireGemCount++;
 				showGlow = true;
 				game.gemBlingSound.Play();
 				break;
 
 			case Collectible.Type.WATER_GEM:
-				game.menuController.hud.GemHolderSetFireGem();
+				game.menuController.hud.GemHolderSetWaterGem();
 				game.waterGemCount++;
 				showGlow = true;
 				game.gemBlingSound.Play();

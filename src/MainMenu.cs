@@ -81,7 +81,7 @@ public class MainMenu : Menu {
 
 		// Product data is requested only while purchasing is on and the store is not yet ready.
 		if(PurchaseManager.purchaseOn == true && !PurchaseManager.readyToPurchase){
-			ProductIDManager.ProductID[] productIDs = ProductIDManager.GetAllProductIDs();
+			string[] productIDs = ProductIDManager.GetAllProductIDs();
 			PurchaseManager.RequestProductData(productIDs);
 		}
 

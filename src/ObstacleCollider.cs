@@ -1,5 +1,4 @@
 using UnityEngine;
-using Egyxos.Runner;
 
 public class ObstacleCollider : CachedBehaviour
 {

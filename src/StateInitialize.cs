@@ -26,7 +26,7 @@ public class StateInitialize : EgyxosState {
 			game.trackManager.SpawnObstacles(game.tutorialObstacle);
 		}
 		// Initialize Track blocks
-		game.trackManager.CreateTrack(!UserData.tutorialShown);
+		game.trackManager.CreateTrack(!UserData.tutorialShown, false);
 		// Place path follower in the game position
 		game.trackManager.SetPathFollowerOnPosition();
 

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+/// <summary>Runs the game as the player would: builds the scenes, steps frames of 1/30 s and turns
+/// typed commands into clicks, touches and keys. Used by Program and by the tests.</summary>
+public static class Host {
+	public const float frame = 1f / 30f;
+	public const string splashScene = "SplashScene";
+
+	/// <summary>Resets the engine and loads a scene: null = the splash scene (the full game);
+	/// "MenuScene" alone runs in test mode, "ExternalScene" alone in external test mode.</summary>
+	public static void Start(string scene = null, string language = null, int seed = 0) {
+		Engine.Reset();
+		Engine.RegisterScene(splashScene, SplashScene.Build);
+		Engine.RegisterScene("MenuScene", MenuScene.Build);
+		Engine.RegisterScene("ExternalScene", ExternalScene.Build);
+		Engine.RegisterScene("MainScene", MainScene.Build);
+		Engine.RegisterScene("ShowAssets", ShowAssetsScene.Build);
+		if (language != null) Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
+		UnityEngine.Random.InitState(seed);
+		Engine.LoadScene(scene ?? splashScene);
+		if (scene == "MenuScene") UnityEngine.Object.FindObjectOfType<MenuController>().testMode = true;
+		if (scene == "ExternalScene") {
+			// Alone, nothing listens to the title's events: print them.
+			LabyrinthExternal title = UnityEngine.Object.FindObjectOfType<LabyrinthExternal>();
+			title.externalTest = true;
+			title.startTransformationCallback = () => Console.WriteLine("title: transformation starts");
+			title.exitAnimationEndCallback = () => Console.WriteLine("title: exit animation ends");
+		}
+	}
+
+	public static void Step() {
+		Engine.Step(frame);
+	}
+
+	/// <summary>Steps frames for the given game-clock seconds (at least one), stopping at a quit.</summary>
+	public static void Wait(float seconds) {
+		int n = Math.Max(1, (int)Math.Round(seconds / frame));
+		for (int i = 0; i < n && !Engine.quitRequested; i++) Step();
+	}
+
+	/// <summary>Presses the active button whose object has this name, as NGUI's camera would.</summary>
+	public static string Click(string name) {
+		return Press<UIButton>(name, b => b.isEnabled);
+	}
+
+	public static string Toggle(string name) {
+		return Press<UIToggle>(name, t => t.enabled && t.GetComponent<Collider>() != null && t.GetComponent<Collider>().enabled);
+	}
+
+	static string Press<T>(string name, Func<T, bool> enabled) where T : Component {
+		T found = null;
+		foreach (T b in UnityEngine.Object.FindObjectsOfType<T>()) {
+			if (b.gameObject.name != name || !b.gameObject.activeInHierarchy) continue;
+			if (found == null || enabled(b) && !enabled(found)) found = b;
+		}
+		if (found == null) return "no active " + typeof(T).Name + " named " + name;
+		if (!enabled(found)) return name + " is disabled";
+		found.gameObject.SendMessage("OnPress", true);
+		found.gameObject.SendMessage("OnPress", false);
+		found.gameObject.SendMessage("OnClick");
+		Step();
+		return null;
+	}
+
+	/// <summary>A finger slide over a quarter of the screen, one touch frame each.</summary>
+	public static string Swipe(string direction) {
+		float dx = 0f, dy = 0f;
+		switch (direction) {
+			case "left": dx = -1f; break;
+			case "right": dx = 1f; break;
+			case "up": dy = 1f; break;
+			case "down": dy = -1f; break;
+			default: return "swipe left|right|up|down";
+		}
+		float x = Screen.width / 2f, y = Screen.height / 2f, step = 0.25f / 3f * Math.Max(Screen.width, Screen.height);
+		Input.AddTouchFrame(TouchPhase.Began, new Vector2(x, y));
+		for (int i = 1; i <= 3; i++) Input.AddTouchFrame(TouchPhase.Moved, new Vector2(x + dx * step * i, y + dy * step * i));
+		Input.AddTouchFrame(TouchPhase.Ended, new Vector2(x + dx * step * 3, y + dy * step * 3));
+		for (int i = 0; i < 5; i++) Step();
+		return null;
+	}
+
+	public static void Tap() {
+		Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		Input.AddTouchFrame(TouchPhase.Began, p);
+		Input.AddTouchFrame(TouchPhase.Ended, p);
+		Step();
+		Step();
+	}
+
+	public static void Key(KeyCode key) {
+		Input.PressKey(key);
+		Step();
+	}
+
+	/// <summary>The app going to the background (true) and back (false).</summary>
+	public static void Pause(bool paused) {
+		Engine.SendToAll("OnApplicationPause", paused);
+	}
+
+	/// <summary>What a player would see: game state, active menus, visible labels, HUD figures.</summary>
+	public static string Show() {
+		StringBuilder s = new StringBuilder();
+		EgyxosGame game = UnityEngine.Object.FindObjectOfType<EgyxosGame>();
+		if (game != null) s.Append("state: ").Append(game.currentState == null ? "none" : game.currentState.GetType().Name).Append('\n');
+		if (UnityEngine.Object.FindObjectOfType<SplashScreen>() != null) s.Append("splash screen\n");
+		LabyrinthExternal le = UnityEngine.Object.FindObjectOfType<LabyrinthExternal>();
+		if (le != null && le.externalCamera.gameObject.activeInHierarchy) {
+			int hash = le.leoApisAnimator.GetCurrentAnimatorStateInfo(0).nameHash;
+			s.Append("title: ").Append(Array.Find(new[] { "Idle", "Interactive", "Out" }, n => Animator.StringToHash("Base Layer." + n) == hash) ?? "?");
+			s.Append(le.externalIllustration.activeSelf ? ", illustration" : "").Append('\n');
+		}
+		MenuController menus = UnityEngine.Object.FindObjectOfType<MenuController>();
+		if (menus != null) {
+			List<string> open = new List<string>();
+			foreach (var f in typeof(MenuController).GetFields()) {
+				Menu m = f.GetValue(menus) as Menu;
+				if (m != null && m.gameObject.activeInHierarchy) open.Add(f.Name);
+			}
+			s.Append("menus: ").Append(string.Join(", ", open)).Append('\n');
+		}
+		List<string> buttons = new List<string>();
+		foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
+			if (b.isEnabled && b.gameObject.activeInHierarchy && b.GetComponent<UIToggle>() == null) buttons.Add(b.gameObject.name);
+		foreach (UIToggle t in UnityEngine.Object.FindObjectsOfType<UIToggle>())
+			if (t.gameObject.activeInHierarchy) buttons.Add(t.gameObject.name + (t.value ? " (on)" : " (off)"));
+		if (buttons.Count > 0) s.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
+			if (string.IsNullOrEmpty(label.text) || !label.enabled) continue;
+			UIPanel panel = label.GetComponentInParent<UIPanel>();
+			if (panel != null && panel.alpha <= 0f) continue;
+			Transform parent = label.transform.parent;
+			s.Append("label ").Append(parent != null ? parent.gameObject.name + "/" : "").Append(label.gameObject.name).Append(": ").Append(Regex.Replace(label.text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "").Replace("\n", " / ")).Append('\n');
+		}
+		if (game != null) {
+			s.Append(string.Format(CultureInfo.InvariantCulture, "coins {0}  distance {1:0}  points {2}  multiplier {3}\n", game.coins, game.distance, game.points, game.multiplier));
+			if (game.missionManager != null && game.missionManager.lockedMissions != null)
+				foreach (Mission m in game.missionManager.lockedMissions) s.Append("mission: ").Append(m.name).Append('\n');
+		}
+		return s.ToString().TrimEnd('\n');
+	}
+
+	/// <summary>Runs one typed command and returns what it prints (null for nothing).</summary>
+	public static string Run(string line) {
+		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return null;
+		string arg = w.Length > 1 ? w[1] : null;
+		switch (w[0]) {
+			case "wait":
+				float seconds;
+				if (arg == null || !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait SECONDS";
+				Wait(seconds);
+				return null;
+			case "click": return arg == null ? "click NAME" : Click(arg);
+			case "toggle": return arg == null ? "toggle NAME" : Toggle(arg);
+			case "swipe": return Swipe(arg);
+			case "tap": Tap(); return null;
+			case "key":
+				KeyCode key;
+				if (arg == null || !Enum.TryParse(arg, true, out key)) return "key escape|t";
+				Key(key);
+				return null;
+			case "pause": Pause(true); return null;
+			case "resume": Pause(false); return null;
+			case "show": return Show();
+		}
+		return "commands: wait S, click NAME, toggle NAME, swipe left|right|up|down, tap, key escape|t, pause, resume, show";
+	}
+}

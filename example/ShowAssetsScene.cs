@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using UnityEngine;
+using B = Build;
+
+/// <summary>The asset showcase: Leo, a scorpion, a bat and three environment blocks on a turning
+/// pivot, one button per ShowAssets handler, and Leo's animator controller with the states that
+/// ShowAssets.Update waits for.</summary>
+public static class ShowAssetsScene {
+	public static void Build() {
+		GameObject root = B.Object("ShowAssets", null, false);
+		ShowAssets sa = B.Add<ShowAssets>(root);
+		sa.turnSpeedFactor = 5f;
+		sa.brakeFactor = 5f;
+		sa.objectsPivot = B.Object("objectsPivot", root.transform).transform;
+		sa.beamTarget = B.Object("beamTarget", root.transform).transform;
+		sa.beamTarget.localPosition = new Vector3(0f, 1f, 10f);
+
+		LeoAnimation leo = B.Child<LeoAnimation>("leo", sa.objectsPivot);
+		sa.leoAnimator = B.Add<Animator>(leo.gameObject);
+		sa.leoAnimator.runtimeAnimatorController = LeoController();
+		leo.shieldAnimation = B.Child<ObstacleAnimation>("shieldAnimation", leo.transform, false);
+		B.Fill(leo);
+		sa.leoAnimation = leo;
+		sa.leo = leo.gameObject;
+		sa.scorpionAnimation = Enemy<ScorpionAnimation>("scorpion", sa.objectsPivot);
+		sa.scorpion = sa.scorpionAnimation.gameObject;
+		sa.batAnimation = Enemy<BatAnimation>("bat", sa.objectsPivot);
+		sa.bat = sa.batAnimation.gameObject;
+		sa.environmentObjects = new GameObject[3];
+		for (int i = 0; i < 3; i++) sa.environmentObjects[i] = B.Object("environmentObjects" + i, sa.objectsPivot);
+
+		// Each button named after its ShowAssets field (the subject ones after their handler), its click set as in the scene.
+		Transform ui = B.Object("UI", root.transform).transform;
+		var clicks = new Dictionary<string, EventDelegate.Callback> {
+			{ "buttonShowLeo", sa.ButtonShowLeo }, { "buttonShowScorpion", sa.ButtonShowScorpion },
+			{ "buttonShowBat", sa.ButtonShowBat }, { "buttonShowEnvironment", sa.ButtonShowEnvironment },
+			{ "buttonHelmet", sa.ButtonShowHelmet }, { "buttonIdleHelmet", sa.ButtonIdleHelmet },
+			{ "buttonRun", sa.ButtonRun }, { "buttonRunFast", sa.ButtonRunFast }, { "buttonShot", sa.ButtonShot },
+			{ "buttonDownfall", sa.ButtonDownfall }, { "buttonImpact", sa.ButtonImpact },
+			{ "buttonSlide", sa.ButtonSlide }, { "buttonJump", sa.ButtonJump },
+			{ "buttonScorpionIdle", sa.ButtonScorpionIdle }, { "buttonScorpionWalk", sa.ButtonScorpionWalk },
+			{ "buttonScorpionDisappear", sa.ButtonScorpionDisappear },
+			{ "buttonBatAttack", sa.ButtonBatAttack }, { "buttonBatDisappear", sa.ButtonBatDisappear },
+			{ "buttonNextBlock", sa.ButtonNextBlock },
+		};
+		foreach (var c in clicks) {
+			UIButton b = B.Child<UIButton>(c.Key, ui);
+			EventDelegate.Set(b.onClick, c.Value);
+			typeof(ShowAssets).GetField(c.Key)?.SetValue(sa, b.gameObject);
+		}
+		sa.buttonHelmetText = B.Child<UILabel>("buttonHelmetText", sa.buttonHelmet.transform);
+		root.SetActive(true);
+	}
+
+	static T Enemy<T>(string name, Transform parent) where T : EnemyAnimation {
+		T e = B.Child<T>(name, parent);
+		B.Add<Animator>(e.gameObject);
+		e.renderers = new[] { B.Child<Renderer>("body", e.transform) };
+		e.flashingMaterial = new Material();
+		return e;
+	}
+
+	// Leo's showcase states; "Start" goes on to Idle once LeoAnimation.StartIdle has run.
+	static AnimatorController LeoController() {
+		AnimatorController c = new AnimatorController();
+		c.AddState("Start").To("Idle", "StartIdle");
+		c.AddState("Idle").To("HelmetAppearing", "Helmet");
+		c.AddState("HelmetAppearing", 1.5f, "HelmetIdle");
+		c.AddState("HelmetIdle").To("Run", a => a.GetFloat("Speed") > 0.25f);
+		c.AddState("Run").To("RunFast", a => a.GetFloat("Speed") > 0.75f).To("Shoot", "Shoot").To("Jump", "Fall")
+			.To("Slide", "Slide").To("Downfall", "Downfall").To("Impact", "Impact");
+		c.AddState("RunFast").To("Run", a => a.GetFloat("Speed") <= 0.75f);
+		c.AddState("Shoot", 0.8f, "Run").Event(0.6f, "OnShotCompleted");
+		c.AddState("Jump").To("Run", "Fall", false);
+		c.AddState("Slide").To("Run", "Slide", false);
+		c.AddState("Downfall").To("HelmetIdle", "HelmetIdle");
+		c.AddState("Impact").To("HelmetIdle", "HelmetIdle");
+		return c;
+	}
+}
