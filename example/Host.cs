@@ -15,6 +15,7 @@ public static class Host {
 	/// "MenuScene" alone runs in test mode, "ExternalScene" alone in external test mode.</summary>
 	public static void Start(string scene = null, string language = null, int seed = 0) {
 		Engine.Reset();
+		RestoreGameStatics();
 		Engine.RegisterScene(splashScene, SplashScene.Build);
 		Engine.RegisterScene("MenuScene", MenuScene.Build);
 		Engine.RegisterScene("ExternalScene", ExternalScene.Build);
@@ -33,6 +34,24 @@ public static class Host {
 		}
 	}
 
+	static Dictionary<System.Reflection.FieldInfo, object> gameStatics;
+
+	/// <summary>The game's own static fields go back to their values at the first start, as a new
+	/// process would have them.</summary>
+	static void RestoreGameStatics() {
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+		if (gameStatics == null) {
+			gameStatics = new Dictionary<System.Reflection.FieldInfo, object>();
+			foreach (Type type in typeof(EgyxosGame).Assembly.GetTypes()) {
+				if (type.ContainsGenericParameters || type.Namespace != null) continue;
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (System.Reflection.FieldInfo field in type.GetFields(flags))
+					if (!field.IsLiteral && !field.IsInitOnly) gameStatics[field] = field.GetValue(null);
+			}
+		}
+		foreach (var pair in gameStatics) pair.Key.SetValue(null, pair.Value);
+	}
+
 	public static void Step() {
 		Engine.Step(frame);
 	}
@@ -43,7 +62,8 @@ public static class Host {
 		for (int i = 0; i < n && !Engine.quitRequested; i++) Step();
 	}
 
-	/// <summary>Presses the active button whose object has this name, as NGUI's camera would.</summary>
+	/// <summary>Presses the active button whose object has this name ("parent/name" where names
+	/// repeat), as NGUI's camera would.</summary>
 	public static string Click(string name) {
 		return Press<UIButton>(name, b => b.isEnabled);
 	}
@@ -55,7 +75,7 @@ public static class Host {
 	static string Press<T>(string name, Func<T, bool> enabled) where T : Component {
 		T found = null;
 		foreach (T b in UnityEngine.Object.FindObjectsOfType<T>()) {
-			if (b.gameObject.name != name || !b.gameObject.activeInHierarchy) continue;
+			if (b.gameObject.name != name && Path(b) != name || !b.gameObject.activeInHierarchy) continue;
 			if (found == null || enabled(b) && !enabled(found)) found = b;
 		}
 		if (found == null) return "no active " + typeof(T).Name + " named " + name;
@@ -65,6 +85,11 @@ public static class Host {
 		found.gameObject.SendMessage("OnClick");
 		Step();
 		return null;
+	}
+
+	static string Path(Component c) {
+		Transform parent = c.transform.parent;
+		return (parent != null ? parent.gameObject.name + "/" : "") + c.gameObject.name;
 	}
 
 	/// <summary>A finger slide over a quarter of the screen, one touch frame each.</summary>
@@ -124,18 +149,19 @@ public static class Host {
 			}
 			s.Append("menus: ").Append(string.Join(", ", open)).Append('\n');
 		}
-		List<string> buttons = new List<string>();
+		List<Component> pressable = new List<Component>();
 		foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
-			if (b.isEnabled && b.gameObject.activeInHierarchy && b.GetComponent<UIToggle>() == null) buttons.Add(b.gameObject.name);
+			if (b.isEnabled && b.gameObject.activeInHierarchy && b.GetComponent<UIToggle>() == null) pressable.Add(b);
 		foreach (UIToggle t in UnityEngine.Object.FindObjectsOfType<UIToggle>())
-			if (t.gameObject.activeInHierarchy) buttons.Add(t.gameObject.name + (t.value ? " (on)" : " (off)"));
+			if (t.gameObject.activeInHierarchy) pressable.Add(t);
+		List<string> buttons = pressable.ConvertAll(c => (pressable.FindAll(o => o.gameObject.name == c.gameObject.name).Count > 1 ? Path(c) : c.gameObject.name)
+			+ (c is UIToggle ? (((UIToggle)c).value ? " (on)" : " (off)") : ""));
 		if (buttons.Count > 0) s.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
 			if (string.IsNullOrEmpty(label.text) || !label.enabled) continue;
 			UIPanel panel = label.GetComponentInParent<UIPanel>();
 			if (panel != null && panel.alpha <= 0f) continue;
-			Transform parent = label.transform.parent;
-			s.Append("label ").Append(parent != null ? parent.gameObject.name + "/" : "").Append(label.gameObject.name).Append(": ").Append(Regex.Replace(label.text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "").Replace("\n", " / ")).Append('\n');
+			s.Append("label ").Append(Path(label)).Append(": ").Append(Regex.Replace(label.text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "").Replace("\n", " / ")).Append('\n');
 		}
 		if (game != null) {
 			s.Append(string.Format(CultureInfo.InvariantCulture, "coins {0}  distance {1:0}  points {2}  multiplier {3}\n", game.coins, game.distance, game.points, game.multiplier));

@@ -15,7 +15,12 @@ public static class Program {
 				default: Console.Error.WriteLine("usage: Example [--scene NAME] [--language NAME] [--seed N]"); return 2;
 			}
 		}
-		Host.Start(scene, language, seed);
+		try {
+			Host.Start(scene, language, seed);
+		} catch (Exception e) when (e is System.Collections.Generic.KeyNotFoundException || e is ArgumentException) {
+			Console.Error.WriteLine("unknown scene or language (scenes: MenuScene, ExternalScene, MainScene, ShowAssets)");
+			return 2;
+		}
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null) {
 			string output = Host.Run(line);

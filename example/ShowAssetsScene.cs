@@ -8,6 +8,7 @@ using B = Build;
 public static class ShowAssetsScene {
 	public static void Build() {
 		GameObject root = B.Object("ShowAssets", null, false);
+		// Added before Leo's animator, so ShowAssets.Update runs before the animator each frame, as in Unity.
 		ShowAssets sa = B.Add<ShowAssets>(root);
 		sa.turnSpeedFactor = 5f;
 		sa.brakeFactor = 5f;
@@ -60,12 +61,13 @@ public static class ShowAssetsScene {
 		return e;
 	}
 
-	// Leo's showcase states; "Start" goes on to Idle once LeoAnimation.StartIdle has run.
+	// Leo's showcase states. Each time Leo is shown the animator starts over from "Start", which goes
+	// on to Idle once LeoAnimation.StartIdle has run; the idle helmet pose waits for Leo to stop.
 	static AnimatorController LeoController() {
 		AnimatorController c = new AnimatorController();
 		c.AddState("Start").To("Idle", "StartIdle");
 		c.AddState("Idle").To("HelmetAppearing", "Helmet");
-		c.AddState("HelmetAppearing", 1.5f, "HelmetIdle");
+		c.AddState("HelmetAppearing", 1f, "HelmetIdle");
 		c.AddState("HelmetIdle").To("Run", a => a.GetFloat("Speed") > 0.25f);
 		c.AddState("Run").To("RunFast", a => a.GetFloat("Speed") > 0.75f).To("Shoot", "Shoot").To("Jump", "Fall")
 			.To("Slide", "Slide").To("Downfall", "Downfall").To("Impact", "Impact");
@@ -73,8 +75,12 @@ public static class ShowAssetsScene {
 		c.AddState("Shoot", 0.8f, "Run").Event(0.6f, "OnShotCompleted");
 		c.AddState("Jump").To("Run", "Fall", false);
 		c.AddState("Slide").To("Run", "Slide", false);
-		c.AddState("Downfall").To("HelmetIdle", "HelmetIdle");
-		c.AddState("Impact").To("HelmetIdle", "HelmetIdle");
+		c.AddState("Downfall").To("HelmetIdle", HelmetIdle);
+		c.AddState("Impact").To("HelmetIdle", HelmetIdle);
 		return c;
+	}
+
+	static bool HelmetIdle(Animator a) {
+		return a.GetBool("HelmetIdle") && a.GetFloat("Speed") == 0f;
 	}
 }

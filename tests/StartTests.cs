@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : IDisposable
+{
+	public void Dispose()
+	{
+		PlayerPrefs.path = null;
+	}
+
+	static string Run(params string[] lines)
+	{
+		string shown = "";
+		foreach (string line in lines) shown += Host.Run(line) + "\n";
+		return shown;
+	}
+
+	[Fact]
+	public void LaunchReachesTheMainMenuAndASecondStartShowsTheSavedCoins()
+	{
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "egyxos-start-" + Guid.NewGuid().ToString("N"), "prefs");
+		Directory.CreateDirectory(Path.GetDirectoryName(PlayerPrefs.path));
+		Host.Start();
+		string shown = Run("wait 3", "show");
+		Assert.Contains("state: StateHome", shown);
+		Assert.Contains("menus: cloudStorageMenu", shown);
+		Assert.True(UserData.trailerShown);
+
+		shown = Run("click noThanksButton", "wait 2", "show");
+		Assert.Contains("menus: mainMenu", shown);
+		Assert.Contains("coinCounterLabel: 0000000", shown);
+		UserData.coins = 42;
+		UserData.Save();
+
+		Host.Start();
+		shown = Run("wait 3", "show");
+		Assert.Contains("menus: mainMenu", shown);
+		Assert.Contains("coinCounterLabel: 0000042", shown);
+	}
+
+	[Fact]
+	public void MenuSceneAloneOpensAndClosesItsScreens()
+	{
+		Host.Start("MenuScene");
+		Host.Wait(1);
+		foreach (string[] screen in new[] { new[] { "settingsButton", "settingsMenu" }, new[] { "missionsButton", "missionsAndRecordMenu" }, new[] { "powerUpsButton", "powerUpMenu" } })
+		{
+			string shown = Run("click " + screen[0], "wait 1", "show");
+			Assert.Contains("menus: " + screen[1], shown);
+			shown = Run("click closeButton", "wait 1", "show");
+			Assert.Contains("menus: mainMenu", shown);
+		}
+	}
+
+	[Fact]
+	public void TitleSceneAlonePlaysOutOnAKeyAndResetsOnTheNext()
+	{
+		StringWriter printed = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(printed);
+		try
+		{
+			Host.Start("ExternalScene");
+			Host.Wait(3);
+			string shown = Run("key t", "wait 4", "show");
+			Assert.Contains("title: Out", shown);
+			Assert.Contains("title: transformation starts", printed.ToString());
+			Assert.Contains("title: exit animation ends", printed.ToString());
+			Assert.Contains("title: Idle", Run("key t", "wait 1", "show"));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+	}
+
+	[Fact]
+	public void EscapeOnTheMainMenuQuits()
+	{
+		Host.Start("MenuScene");
+		Host.Wait(1);
+		Run("key escape");
+		Assert.True(Engine.quitRequested);
+	}
+}
