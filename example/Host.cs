@@ -140,6 +140,12 @@ public static class Host {
 			s.Append("title: ").Append(Array.Find(new[] { "Idle", "Interactive", "Out" }, n => Animator.StringToHash("Base Layer." + n) == hash) ?? "?");
 			s.Append(le.externalIllustration.activeSelf ? ", illustration" : "").Append('\n');
 		}
+		ShowAssets showcase = UnityEngine.Object.FindObjectOfType<ShowAssets>();
+		if (showcase != null) {
+			List<string> shown = new List<string>();
+			foreach (Transform t in showcase.objectsPivot) if (t.gameObject.activeSelf) shown.Add(t.name);
+			s.Append("shown: ").Append(string.Join(", ", shown)).Append('\n');
+		}
 		MenuController menus = UnityEngine.Object.FindObjectOfType<MenuController>();
 		if (menus != null) {
 			List<string> open = new List<string>();

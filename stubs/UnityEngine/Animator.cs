@@ -86,6 +86,9 @@ namespace UnityEngine
 			return new AnimatorStateInfo { nameHash = StringToHash("Base Layer." + s.name), normalizedTime = s.length > 0f ? time / s.length : 0f };
 		}
 
+		// As in Unity, an animator whose object is deactivated starts again from its first state.
+		void OnDisable() { if (!gameObject.activeInHierarchy) state = null; }
+
 		// Each frame: the state's events that fall due, then the first transition whose condition holds, else the timed next state.
 		void Update()
 		{
