@@ -113,9 +113,9 @@ public static class Host {
 	public static void Tap() {
 		Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		Input.AddTouchFrame(TouchPhase.Began, p);
+		Input.AddTouchFrame(TouchPhase.Stationary, p);
 		Input.AddTouchFrame(TouchPhase.Ended, p);
-		Step();
-		Step();
+		for (int i = 0; i < 3; i++) Step();
 	}
 
 	public static void Key(KeyCode key) {
@@ -167,7 +167,10 @@ public static class Host {
 			if (string.IsNullOrEmpty(label.text) || !label.enabled) continue;
 			UIPanel panel = label.GetComponentInParent<UIPanel>();
 			if (panel != null && panel.alpha <= 0f) continue;
-			s.Append("label ").Append(Path(label)).Append(": ").Append(Regex.Replace(label.text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "").Replace("\n", " / ")).Append('\n');
+			// A mission row's checkmark marks a reached mission.
+			MissionWidget row = label.GetComponentInParent<MissionWidget>();
+			s.Append("label ").Append(Path(label)).Append(": ").Append(Regex.Replace(label.text, @"\[[0-9A-Fa-f]{6}\]|\[-\]", "").Replace("\n", " / "));
+			s.Append(row != null && label == row.missionLabel && row.checkmark.activeSelf ? " (reached)\n" : "\n");
 		}
 		if (game != null) {
 			s.Append(string.Format(CultureInfo.InvariantCulture, "coins {0}  distance {1:0}  points {2}  multiplier {3}\n", game.coins, game.distance, game.points, game.multiplier));

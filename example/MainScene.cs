@@ -265,7 +265,7 @@ public static class MainScene {
 
 	// Low on the ground: jump over it or shoot it.
 	static Scorpion MakeScorpion() {
-		Scorpion s = NewEnemy<Scorpion>("scorpion", 0.4f, new Vector3(1, 0.8f, 1.2f));
+		Scorpion s = NewEnemy<Scorpion>("scorpion", 0.3f, new Vector3(1, 0.6f, 1.2f));
 		s.scorpionAnimation = Anim<ScorpionAnimation>("scorpionAnimation", s.transform);
 		return B.Fill(s);
 	}

@@ -44,6 +44,7 @@ public static class MenuScene {
 
 	static void MainMenu(MainMenu m) {
 		B.Fill(m);
+		m.powerUpsNotificationLabel.transform.parent = m.powerUpsNotificationFrame.transform;
 		m.powerUpsButton.transform.localPosition = new Vector3(-250f, -350f, 0f);
 		m.missionsButton.transform.localPosition = new Vector3(250f, -350f, 0f);
 		m.powerUpsButtonStartPosition = new Vector3(-800f, -350f, 0f);

@@ -301,7 +301,7 @@ public class UserData
         sbuild.Append(powerUpBatsKey).Append(":int").Append("=").Append(powerUpBatsLevel).Append('|');
 
         //product codes
-        sbuild.Append(usedCodesKey).Append(":string").Append("=").Append(SerializeUsedCodes(ProductCodeCheckLocal.UsedCodes));
+        sbuild.Append(usedCodesKey).Append(":string").Append("=").Append(SerializeUsedCodes(ProductCodeCheckLocal.UsedCodes)).Append('|');
         // The last entry has no trailing '|', so splitting yields no empty final entry.
         sbuild.Append(russianUsedCodesKey).Append(":string").Append("=").Append(SerializeUsedCodes(RussianProductCodeCheckLocal.UsedCodes));
 

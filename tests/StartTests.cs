@@ -2,19 +2,13 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Commands;
 
 public class StartTests : IDisposable
 {
 	public void Dispose()
 	{
 		PlayerPrefs.path = null;
-	}
-
-	static string Run(params string[] lines)
-	{
-		string shown = "";
-		foreach (string line in lines) shown += Host.Run(line) + "\n";
-		return shown;
 	}
 
 	[Fact]

@@ -32,6 +32,9 @@ namespace Prime31
 		public static event Action<string> saveSnapshotFailedEvent;
 		public static event Action<GPGPlayerInfo, string> loadPlayerCompletedEvent;
 
+		// A new start has no listeners left.
+		static GPGManager() { Engine.OnReset += () => { authenticationSucceededEvent = authenticationFailedEvent = loadSnapshotFailedEvent = saveSnapshotFailedEvent = null; loadSnapshotSucceededEvent = null; saveSnapshotSucceededEvent = null; loadPlayerCompletedEvent = null; }; }
+
 		internal static void SignedIn() { Engine.Defer(() => authenticationSucceededEvent?.Invoke("local")); }
 		internal static void Loaded(byte[] data) { Engine.Defer(() => loadSnapshotSucceededEvent?.Invoke(new GPGSnapshot { snapshotData = data })); }
 		internal static void Saved() { Engine.Defer(() => saveSnapshotSucceededEvent?.Invoke()); }
