@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using static Commands;
@@ -117,18 +115,7 @@ public class MenusTests
 		Assert.Equal(300, UserData.coins);
 		Assert.Equal(2, UserData.powerUpBatsLevel);
 
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		try
-		{
-			Run("click trailerButton", "wait 1");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("Movie: trailer.Italian.mp4", printed.ToString());
+		Assert.Contains("Movie: trailer.Italian.mp4", Printed(() => Run("click trailerButton", "wait 1")));
 		Assert.Contains("menus: mainMenu", Run("key escape", "wait 1", "show"));
 	}
 

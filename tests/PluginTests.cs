@@ -147,10 +147,7 @@ public class PluginTests : IDisposable
 	[Fact]
 	public void RatePromptOpensAtHomeOnceTheUseCountIsReachedAndEachAnswerReachesUniRate()
 	{
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		try
+		string printed = Printed(() =>
 		{
 			foreach (string button in new[] { "rateNowButton", "remindMeLaterButton", "noThanksButton" })
 			{
@@ -164,12 +161,8 @@ public class PluginTests : IDisposable
 				Assert.Equal(button == "remindMeLaterButton" ? 0 : 10, PlayerPrefs.GetInt("UniRateUses"));
 				Assert.Equal(button == "remindMeLaterButton" ? 0 : 1, PlayerPrefs.GetInt("UniRateStopped"));
 			}
-			Assert.Single(Regex.Matches(printed.ToString(), "UniRate: opening market://"));
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		});
+		Assert.Single(Regex.Matches(printed, "UniRate: opening market://"));
 	}
 
 	[Fact]
@@ -227,17 +220,6 @@ public class PluginTests : IDisposable
 	[Fact]
 	public void SplashCallsFacebookInitThenActivateApp()
 	{
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		try
-		{
-			Host.Start();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("FB.ActivateApp", printed.ToString());
+		Assert.Contains("FB.ActivateApp", Printed(() => Host.Start()));
 	}
 }

@@ -51,23 +51,16 @@ public class StartTests : IDisposable
 	[Fact]
 	public void TitleSceneAlonePlaysOutOnAKeyAndResetsOnTheNext()
 	{
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		try
+		string shown = "";
+		string printed = Printed(() =>
 		{
 			Host.Start("ExternalScene");
-			Host.Wait(3);
-			string shown = Run("key t", "wait 4", "show");
-			Assert.Contains("title: Out", shown);
-			Assert.Contains("title: transformation starts", printed.ToString());
-			Assert.Contains("title: exit animation ends", printed.ToString());
-			Assert.Contains("title: Idle", Run("key t", "wait 1", "show"));
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+			shown = Run("wait 3", "key t", "wait 4", "show");
+		});
+		Assert.Contains("title: Out", shown);
+		Assert.Contains("title: transformation starts", printed);
+		Assert.Contains("title: exit animation ends", printed);
+		Assert.Contains("title: Idle", Run("key t", "wait 1", "show"));
 	}
 
 	[Fact]
