@@ -63,9 +63,13 @@ public static class Host {
 	}
 
 	/// <summary>Presses the active button whose object has this name ("parent/name" where names
-	/// repeat), as NGUI's camera would.</summary>
+	/// repeat), else the press area of that name, as NGUI's camera would.</summary>
 	public static string Click(string name) {
-		return Press<UIButton>(name, b => b.isEnabled);
+		string button = Press<UIButton>(name, b => b.isEnabled);
+		if (button == null || !button.StartsWith("no active")) return button;
+		// No button: a press area (NGUI's UIEventTrigger) of that name.
+		string area = Press<UIEventTrigger>(name, t => t.enabled && t.GetComponent<Collider>().enabled);
+		return area != null && area.StartsWith("no active") ? button : area;
 	}
 
 	public static string Toggle(string name) {
@@ -160,11 +164,16 @@ public static class Host {
 			if (b.isEnabled && b.gameObject.activeInHierarchy && b.GetComponent<UIToggle>() == null) pressable.Add(b);
 		foreach (UIToggle t in UnityEngine.Object.FindObjectsOfType<UIToggle>())
 			if (t.gameObject.activeInHierarchy) pressable.Add(t);
+		foreach (UIEventTrigger t in UnityEngine.Object.FindObjectsOfType<UIEventTrigger>())
+			if (t.gameObject.activeInHierarchy && t.GetComponent<Collider>().enabled) pressable.Add(t);
 		List<string> buttons = pressable.ConvertAll(c => (pressable.FindAll(o => o.gameObject.name == c.gameObject.name).Count > 1 ? Path(c) : c.gameObject.name)
 			+ (c is UIToggle ? (((UIToggle)c).value ? " (on)" : " (off)") : ""));
 		if (buttons.Count > 0) s.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
+		HUD hud = UnityEngine.Object.FindObjectOfType<HUD>();
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
 			if (string.IsNullOrEmpty(label.text) || !label.enabled) continue;
+			// The HUD's message dialog is off screen once hidden.
+			if (hud != null && label == hud.messageDialogLabel && !hud.messagesOnScreen) continue;
 			UIPanel panel = label.GetComponentInParent<UIPanel>();
 			if (panel != null && panel.alpha <= 0f) continue;
 			// A mission row's checkmark marks a reached mission.

@@ -30,6 +30,11 @@ public static class MenuScene {
 		Code(mc.codeMenu);
 		B.Fill(mc.missionsAndRecordMenu).missionWidgets = Widgets(mc.missionsAndRecordMenu.missionsList.transform);
 		foreach (Menu m in new Menu[] { mc.continueMenu, mc.rateMenu, mc.cloudStorageMenu, mc.magazineMenu, mc.messageBoxMenu, mc.codeBannerMenu }) B.Fill(m);
+		// A press anywhere on the continue screen speeds its countdown (NGUI's event trigger on a full-screen collider).
+		UIEventTrigger press = B.Child<UIEventTrigger>("continueBackground", mc.continueMenu.transform);
+		B.Add<BoxCollider>(press.gameObject);
+		EventDelegate.Set(press.onPress, mc.continueMenu.OnPress);
+		EventDelegate.Set(press.onRelease, mc.continueMenu.OnRelease);
 
 		foreach (var f in typeof(MenuController).GetFields()) {
 			Menu m = f.GetValue(mc) as Menu;
