@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -14,17 +13,15 @@ public static class Build {
 		return go;
 	}
 
-	/// <summary>Adds a T (Transform: the object's own); buttons and toggles get a collider so
-	/// isEnabled works.</summary>
+	/// <summary>Adds a T (Transform: the object's own); buttons, toggles and press areas get a
+	/// collider, as NGUI's camera only presses what has one.</summary>
 	public static T Add<T>(GameObject go) where T : Component {
 		return (T)Add(go, typeof(T));
 	}
 
 	public static Component Add(GameObject go, Type type) {
 		if (type == typeof(Transform)) return go.transform;
-		if (typeof(UIButton).IsAssignableFrom(type) || typeof(UIToggle).IsAssignableFrom(type)) {
-			if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
-		}
+		if ((type == typeof(UIButton) || type == typeof(UIToggle) || type == typeof(UIEventTrigger)) && go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
 		return go.AddComponent(type);
 	}
 
@@ -33,13 +30,12 @@ public static class Build {
 		return Add<T>(Object(name, parent, active));
 	}
 
-	/// <summary>Sets every null public field of c that references a GameObject or a component to a
-	/// child object named after the field (with that component); null arrays and lists of them
-	/// become empty. [HideInInspector] fields only when hidden is true. Returns c.</summary>
-	public static T Fill<T>(T c, bool hidden = false) where T : Component {
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-			if (hidden || !f.IsDefined(typeof(HideInInspector), true)) FillField(c, f, c.transform);
-		}
+	/// <summary>Sets every null public field of c (not [HideInInspector]) that references a GameObject
+	/// or a component to a child object named after the field (with that component); null arrays of them
+	/// become empty. Returns c.</summary>
+	public static T Fill<T>(T c) where T : Component {
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			if (!f.IsDefined(typeof(HideInInspector), true)) FillField(c, f, c.transform);
 		return c;
 	}
 
@@ -54,19 +50,18 @@ public static class Build {
 		if (t.IsValueType || f.GetValue(c) != null) return;
 		if (t == typeof(GameObject)) f.SetValue(c, Object(f.Name, parent));
 		else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) f.SetValue(c, Add(Object(f.Name, parent), t));
-		else if (t.IsArray && IsRef(t.GetElementType())) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-		else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsRef(t.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(t));
+		else if (t.IsArray && (t == typeof(GameObject[]) || typeof(Component).IsAssignableFrom(t.GetElementType()))) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
 	}
 
-	static bool IsRef(Type t) {
-		return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
-	}
-
-	/// <summary>Fills an array of n children named name0..name(n-1) under parent, each with a T,
-	/// and returns it.</summary>
-	public static T[] Children<T>(string name, Transform parent, int n) where T : Component {
-		T[] a = new T[n];
-		for (int i = 0; i < n; i++) a[i] = Child<T>(name + i, parent);
+	/// <summary>n objects named name0..name(n-1) under parent.</summary>
+	public static GameObject[] Objects(string name, Transform parent, int n, bool active = true) {
+		GameObject[] a = new GameObject[n];
+		for (int i = 0; i < n; i++) a[i] = Object(name + i, parent, active);
 		return a;
+	}
+
+	/// <summary>n objects named name0..name(n-1) under parent, each with a T.</summary>
+	public static T[] Children<T>(string name, Transform parent, int n) where T : Component {
+		return Array.ConvertAll(Objects(name, parent, n), go => Add<T>(go));
 	}
 }

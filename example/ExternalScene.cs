@@ -11,8 +11,7 @@ public static class ExternalScene {
 		le.leoApisAnimator = B.Add<Animator>(leoApis);
 		le.labyrinthExternalEvent = B.Add<LabyrinthExternalEvent>(leoApis);
 		le.leoApisAnimator.runtimeAnimatorController = Controller();
-		le.helmetPieces = new GameObject[3];
-		for (int i = 0; i < 3; i++) le.helmetPieces[i] = B.Object("helmetPiece" + i, leoApis.transform, false);
+		le.helmetPieces = B.Objects("helmetPiece", leoApis.transform, 3, false);
 		Camera camera = B.Child<Camera>("externalCamera", root.transform);
 		le.externalCamera = camera.transform;
 		le.tweenCameraPosition = B.Add<TweenPosition>(camera.gameObject);

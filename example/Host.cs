@@ -1,51 +1,54 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>Runs the game as the player would: builds the scenes, steps frames of 1/30 s and turns
 /// typed commands into clicks, touches and keys. Used by Program and by the tests.</summary>
 public static class Host {
 	public const float frame = 1f / 30f;
-	public const string splashScene = "SplashScene";
+
+	/// <summary>The scene builders by scene name; the first one starts the game.</summary>
+	public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action> {
+		{ "SplashScene", SplashScene.Build }, { "MenuScene", MenuScene.Build }, { "ExternalScene", ExternalScene.Build },
+		{ "MainScene", MainScene.Build }, { "ShowAssets", ShowAssetsScene.Build },
+	};
 
 	/// <summary>Resets the engine and loads a scene: null = the splash scene (the full game);
 	/// "MenuScene" alone runs in test mode, "ExternalScene" alone in external test mode.</summary>
 	public static void Start(string scene = null, string language = null, int seed = 0) {
 		Engine.Reset();
 		RestoreGameStatics();
-		Engine.RegisterScene(splashScene, SplashScene.Build);
-		Engine.RegisterScene("MenuScene", MenuScene.Build);
-		Engine.RegisterScene("ExternalScene", ExternalScene.Build);
-		Engine.RegisterScene("MainScene", MainScene.Build);
-		Engine.RegisterScene("ShowAssets", ShowAssetsScene.Build);
+		foreach (var s in scenes) Engine.RegisterScene(s.Key, s.Value);
 		if (language != null) Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
 		UnityEngine.Random.InitState(seed);
-		Engine.LoadScene(scene ?? splashScene);
-		if (scene == "MenuScene") UnityEngine.Object.FindObjectOfType<MenuController>().testMode = true;
+		Engine.LoadScene(scene ?? "SplashScene");
+		if (scene == "MenuScene") Object.FindObjectOfType<MenuController>().testMode = true;
 		if (scene == "ExternalScene") {
 			// Alone, nothing listens to the title's events: print them.
-			LabyrinthExternal title = UnityEngine.Object.FindObjectOfType<LabyrinthExternal>();
+			LabyrinthExternal title = Object.FindObjectOfType<LabyrinthExternal>();
 			title.externalTest = true;
 			title.startTransformationCallback = () => Console.WriteLine("title: transformation starts");
 			title.exitAnimationEndCallback = () => Console.WriteLine("title: exit animation ends");
 		}
 	}
 
-	static Dictionary<System.Reflection.FieldInfo, object> gameStatics;
+	static Dictionary<FieldInfo, object> gameStatics;
 
 	/// <summary>The game's own static fields go back to their values at the first start, as a new
 	/// process would have them.</summary>
 	static void RestoreGameStatics() {
-		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+		const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		if (gameStatics == null) {
-			gameStatics = new Dictionary<System.Reflection.FieldInfo, object>();
+			gameStatics = new Dictionary<FieldInfo, object>();
 			foreach (Type type in typeof(EgyxosGame).Assembly.GetTypes()) {
 				if (type.ContainsGenericParameters || type.Namespace != null) continue;
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
-				foreach (System.Reflection.FieldInfo field in type.GetFields(flags))
+				foreach (FieldInfo field in type.GetFields(flags))
 					if (!field.IsLiteral && !field.IsInitOnly) gameStatics[field] = field.GetValue(null);
 			}
 		}
@@ -65,25 +68,24 @@ public static class Host {
 	/// <summary>Presses the active button whose object has this name ("parent/name" where names
 	/// repeat), else the press area of that name, as NGUI's camera would.</summary>
 	public static string Click(string name) {
-		string button = Press<UIButton>(name, b => b.isEnabled);
+		string button = Press<UIButton>(name);
 		if (button == null || !button.StartsWith("no active")) return button;
 		// No button: a press area (NGUI's UIEventTrigger) of that name.
-		string area = Press<UIEventTrigger>(name, t => t.enabled && t.GetComponent<Collider>().enabled);
+		string area = Press<UIEventTrigger>(name);
 		return area != null && area.StartsWith("no active") ? button : area;
 	}
 
-	public static string Toggle(string name) {
-		return Press<UIToggle>(name, t => t.enabled && t.GetComponent<Collider>() != null && t.GetComponent<Collider>().enabled);
+	// Pressable as NGUI's camera sees it: enabled, its collider on (the builders give each one a collider).
+	static bool On(Behaviour b) {
+		return b.enabled && b.GetComponent<Collider>().enabled;
 	}
 
-	static string Press<T>(string name, Func<T, bool> enabled) where T : Component {
+	static string Press<T>(string name) where T : Behaviour {
 		T found = null;
-		foreach (T b in UnityEngine.Object.FindObjectsOfType<T>()) {
-			if (b.gameObject.name != name && Path(b) != name || !b.gameObject.activeInHierarchy) continue;
-			if (found == null || enabled(b) && !enabled(found)) found = b;
-		}
+		foreach (T b in Object.FindObjectsOfType<T>())
+			if ((b.name == name || Path(b) == name) && (found == null || On(b) && !On(found))) found = b;
 		if (found == null) return "no active " + typeof(T).Name + " named " + name;
-		if (!enabled(found)) return name + " is disabled";
+		if (!On(found)) return name + " is disabled";
 		found.gameObject.SendMessage("OnPress", true);
 		found.gameObject.SendMessage("OnPress", false);
 		found.gameObject.SendMessage("OnClick");
@@ -93,7 +95,7 @@ public static class Host {
 
 	static string Path(Component c) {
 		Transform parent = c.transform.parent;
-		return (parent != null ? parent.gameObject.name + "/" : "") + c.gameObject.name;
+		return (parent != null ? parent.name + "/" : "") + c.name;
 	}
 
 	/// <summary>A finger slide over a quarter of the screen, one touch frame each.</summary>
@@ -122,35 +124,25 @@ public static class Host {
 		for (int i = 0; i < 3; i++) Step();
 	}
 
-	public static void Key(KeyCode key) {
-		Input.PressKey(key);
-		Step();
-	}
-
-	/// <summary>The app going to the background (true) and back (false).</summary>
-	public static void Pause(bool paused) {
-		Engine.SendToAll("OnApplicationPause", paused);
-	}
-
 	/// <summary>What a player would see: game state, active menus, visible labels, HUD figures.</summary>
 	public static string Show() {
 		StringBuilder s = new StringBuilder();
-		EgyxosGame game = UnityEngine.Object.FindObjectOfType<EgyxosGame>();
+		EgyxosGame game = Object.FindObjectOfType<EgyxosGame>();
 		if (game != null) s.Append("state: ").Append(game.currentState == null ? "none" : game.currentState.GetType().Name).Append('\n');
-		if (UnityEngine.Object.FindObjectOfType<SplashScreen>() != null) s.Append("splash screen\n");
-		LabyrinthExternal le = UnityEngine.Object.FindObjectOfType<LabyrinthExternal>();
+		if (Object.FindObjectOfType<SplashScreen>() != null) s.Append("splash screen\n");
+		LabyrinthExternal le = Object.FindObjectOfType<LabyrinthExternal>();
 		if (le != null && le.externalCamera.gameObject.activeInHierarchy) {
 			int hash = le.leoApisAnimator.GetCurrentAnimatorStateInfo(0).nameHash;
 			s.Append("title: ").Append(Array.Find(new[] { "Idle", "Interactive", "Out" }, n => Animator.StringToHash("Base Layer." + n) == hash) ?? "?");
 			s.Append(le.externalIllustration.activeSelf ? ", illustration" : "").Append('\n');
 		}
-		ShowAssets showcase = UnityEngine.Object.FindObjectOfType<ShowAssets>();
+		ShowAssets showcase = Object.FindObjectOfType<ShowAssets>();
 		if (showcase != null) {
 			List<string> shown = new List<string>();
 			foreach (Transform t in showcase.objectsPivot) if (t.gameObject.activeSelf) shown.Add(t.name);
 			s.Append("shown: ").Append(string.Join(", ", shown)).Append('\n');
 		}
-		MenuController menus = UnityEngine.Object.FindObjectOfType<MenuController>();
+		MenuController menus = Object.FindObjectOfType<MenuController>();
 		if (menus != null) {
 			List<string> open = new List<string>();
 			foreach (var f in typeof(MenuController).GetFields()) {
@@ -159,18 +151,16 @@ public static class Host {
 			}
 			s.Append("menus: ").Append(string.Join(", ", open)).Append('\n');
 		}
-		List<Component> pressable = new List<Component>();
-		foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
-			if (b.isEnabled && b.gameObject.activeInHierarchy && b.GetComponent<UIToggle>() == null) pressable.Add(b);
-		foreach (UIToggle t in UnityEngine.Object.FindObjectsOfType<UIToggle>())
-			if (t.gameObject.activeInHierarchy) pressable.Add(t);
-		foreach (UIEventTrigger t in UnityEngine.Object.FindObjectsOfType<UIEventTrigger>())
-			if (t.gameObject.activeInHierarchy && t.GetComponent<Collider>().enabled) pressable.Add(t);
-		List<string> buttons = pressable.ConvertAll(c => (pressable.FindAll(o => o.gameObject.name == c.gameObject.name).Count > 1 ? Path(c) : c.gameObject.name)
-			+ (c is UIToggle ? (((UIToggle)c).value ? " (on)" : " (off)") : ""));
+		// A toggle's button is listed as the toggle.
+		List<Behaviour> pressable = new List<Behaviour>(Object.FindObjectsOfType<UIButton>());
+		pressable.AddRange(Object.FindObjectsOfType<UIToggle>());
+		pressable.AddRange(Object.FindObjectsOfType<UIEventTrigger>());
+		pressable.RemoveAll(b => !On(b) || b is UIButton && b.GetComponent<UIToggle>() != null);
+		List<string> buttons = pressable.ConvertAll(c => (pressable.FindAll(o => o.name == c.name).Count > 1 ? Path(c) : c.name)
+			+ (c is UIToggle t ? (t.value ? " (on)" : " (off)") : ""));
 		if (buttons.Count > 0) s.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
-		HUD hud = UnityEngine.Object.FindObjectOfType<HUD>();
-		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>()) {
+		HUD hud = Object.FindObjectOfType<HUD>();
+		foreach (UILabel label in Object.FindObjectsOfType<UILabel>()) {
 			if (string.IsNullOrEmpty(label.text) || !label.enabled) continue;
 			// The HUD's message dialog is off screen once hidden.
 			if (hud != null && label == hud.messageDialogLabel && !hud.messagesOnScreen) continue;
@@ -201,18 +191,20 @@ public static class Host {
 				Wait(seconds);
 				return null;
 			case "click": return arg == null ? "click NAME" : Click(arg);
-			case "toggle": return arg == null ? "toggle NAME" : Toggle(arg);
+			case "toggle": return arg == null ? "toggle NAME" : Press<UIToggle>(arg);
 			case "swipe": return Swipe(arg);
 			case "tap": Tap(); return null;
 			case "key":
 				KeyCode key;
-				if (arg == null || !Enum.TryParse(arg, true, out key)) return "key escape|t";
-				Key(key);
+				if (arg == null || !Enum.TryParse(arg, true, out key)) return "key escape";
+				Input.PressKey(key);
+				Step();
 				return null;
-			case "pause": Pause(true); return null;
-			case "resume": Pause(false); return null;
+			// The app going to the background and back.
+			case "pause": Engine.SendToAll("OnApplicationPause", true); return null;
+			case "resume": Engine.SendToAll("OnApplicationPause", false); return null;
 			case "show": return Show();
 		}
-		return "commands: wait S, click NAME, toggle NAME, swipe left|right|up|down, tap, key escape|t, pause, resume, show";
+		return "commands: wait SECONDS, click NAME, toggle NAME, swipe left|right|up|down, tap, key escape, pause, resume, show";
 	}
 }

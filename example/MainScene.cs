@@ -42,7 +42,6 @@ public static class MainScene {
 		TrackPiece corridor = Piece("Corridor", plain, 12);
 		TrackPiece door = Piece("Door", plain, 2);
 		door.doorPiece = true;
-		B.Object("door", door.transform);
 		TrackPiece stairsPiece = Piece("InitialStairs", stairs, 1, 2);
 		stairsPiece.initialStairsPiece = true;
 		game.trackPiecesPrefab = new TrackPiece[] { corridor, stairsPiece, door };
@@ -83,8 +82,6 @@ public static class MainScene {
 
 	static Leo MakeLeo(Transform labyrinth) {
 		Leo leo = B.Child<Leo>("leo", labyrinth);
-		leo.runSpeed = 7;
-		leo.fastRunSpeed = 12;
 		leo.jumpImpulse = 6;
 		leo.slidingDuration = 0.9f;
 		leo.slidingUnderPassageDuration = 0.6f;
@@ -137,8 +134,8 @@ public static class MainScene {
 		p.collectiblesCompleteLeftSpawns = coins[3];
 		p.collectiblesCompleteCenterSpawns = coins[4];
 		p.collectiblesCompleteRightSpawns = coins[5];
-		p.pieceColors = Objects("color", t, 3);
-		p.pieceDecorations = Objects("decoration", t, 2);
+		p.pieceColors = B.Objects("color", t, 3);
+		p.pieceDecorations = B.Objects("decoration", t, 2);
 		return p;
 	}
 
@@ -178,12 +175,6 @@ public static class MainScene {
 		return a;
 	}
 
-	static GameObject[] Objects(string name, Transform parent, int n) {
-		GameObject[] a = new GameObject[n];
-		for (int i = 0; i < n; i++) a[i] = B.Object(name + i, parent);
-		return a;
-	}
-
 	// A trigger box standing on the ground (bottom at y - size.y/2).
 	static Collider Box(GameObject go, float y, Vector3 size, string tag = null) {
 		Collider c = B.Add<BoxCollider>(go);
@@ -195,7 +186,7 @@ public static class MainScene {
 	}
 
 	// A flashing/fading animation with its renderer (and animator, for enemies).
-	static T Anim<T>(string name, Transform parent) where T : ObstacleAnimation {
+	public static T Anim<T>(string name, Transform parent) where T : ObstacleAnimation {
 		GameObject go = B.Object(name, parent);
 		if (typeof(EnemyAnimation).IsAssignableFrom(typeof(T))) B.Add<Animator>(go);
 		T a = B.Add<T>(go);

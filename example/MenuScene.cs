@@ -8,8 +8,7 @@ public static class MenuScene {
 		// Built inactive so every reference is set before Awake/OnEnable run, as in a loaded scene.
 		GameObject root = B.Object("MenuScene", null, false);
 		MenuController mc = B.Child<MenuController>("MenuController", root.transform);
-		B.Add<AudioListener>(mc.gameObject).enabled = false;
-		mc.uiCamera = B.Child<Camera>("uiCamera", mc.transform);
+		B.Add<AudioListener>(mc.gameObject);
 		foreach (var f in typeof(MenuController).GetFields()) {
 			if (typeof(Menu).IsAssignableFrom(f.FieldType)) {
 				Menu m = (Menu)B.Add(B.Object(f.Name, mc.transform, false), f.FieldType);
@@ -23,22 +22,22 @@ public static class MenuScene {
 		Settings(mc.settingsMenu);
 		Pause(mc.pauseMenu);
 		Hud(mc.hud);
-		B.Fill(mc.countdown).digitDuration = 1f;
+		mc.countdown.digitDuration = 1f;
 		Gameover(mc.gameoverMenu);
 		PowerUps(mc.powerUpMenu);
 		Purchase(mc.purchaseMenu);
 		Code(mc.codeMenu);
 		B.Fill(mc.missionsAndRecordMenu).missionWidgets = Widgets(mc.missionsAndRecordMenu.missionsList.transform);
-		foreach (Menu m in new Menu[] { mc.continueMenu, mc.rateMenu, mc.cloudStorageMenu, mc.magazineMenu, mc.messageBoxMenu, mc.codeBannerMenu }) B.Fill(m);
 		// A press anywhere on the continue screen speeds its countdown (NGUI's event trigger on a full-screen collider).
 		UIEventTrigger press = B.Child<UIEventTrigger>("continueBackground", mc.continueMenu.transform);
-		B.Add<BoxCollider>(press.gameObject);
 		EventDelegate.Set(press.onPress, mc.continueMenu.OnPress);
 		EventDelegate.Set(press.onRelease, mc.continueMenu.OnRelease);
 
 		foreach (var f in typeof(MenuController).GetFields()) {
 			Menu m = f.GetValue(mc) as Menu;
 			if (m == null) continue;
+			// The screens not built above get plain references only.
+			B.Fill(m);
 			// Each screen's buttons are the inputs it unlocks after its Enter animation.
 			m.startInputs = m.GetComponentsInChildren<Collider>(true);
 			// Tweens wait for the code to play them.
@@ -50,17 +49,13 @@ public static class MenuScene {
 	static void MainMenu(MainMenu m) {
 		B.Fill(m);
 		m.powerUpsNotificationLabel.transform.parent = m.powerUpsNotificationFrame.transform;
-		m.powerUpsButton.transform.localPosition = new Vector3(-250f, -350f, 0f);
-		m.missionsButton.transform.localPosition = new Vector3(250f, -350f, 0f);
-		m.powerUpsButtonStartPosition = new Vector3(-800f, -350f, 0f);
-		m.missionsButtonStartPosition = new Vector3(800f, -350f, 0f);
+		SlideIn(m.powerUpsButton, m.missionsButton, 250f, -350f, out m.powerUpsButtonStartPosition, out m.missionsButtonStartPosition);
 	}
 
 	static void Settings(SettingsMenu m) {
-		B.FillIn(m, m.transform, "closeButton", "contentPanel");
-		Transform content = m.contentPanel.transform;
+		B.FillIn(m, m.transform, "contentPanel");
 		m.contentPanel.width = 640f;
-		B.FillIn(m, content, "mainSection", "languageSection", "creditsSection", "qualitySection", "resetSection");
+		B.FillIn(m, m.contentPanel.transform, "mainSection", "languageSection", "creditsSection", "qualitySection", "resetSection");
 		B.FillIn(m, m.mainSection, "mainSectionButtonPivot");
 		B.FillIn(m, m.mainSectionButtonPivot, "soundButton", "languageButton", "trailerButton", "creditsButton", "resetButton", "qualityButton");
 		B.FillIn(m, m.soundButton.transform, "soundLabel");
@@ -69,12 +64,8 @@ public static class MenuScene {
 		foreach (UIToggle t in new[] { m.italianToggle, m.englishToggle, m.russianToggle, m.frenchToggle }) t.group = 1;
 		B.FillIn(m, m.creditsSection, "creditsBackButton", "creditPanel");
 		m.creditPanel.baseClipRegion = new Vector4(0f, 0f, 640f, 600f);
-		m.creditLabels = new Transform[3];
-		for (int i = 0; i < 3; i++) {
-			UILabel label = B.Child<UILabel>("creditLabel" + i, m.creditPanel.transform);
-			label.transform.localPosition = new Vector3(0f, -300f * i, 0f);
-			m.creditLabels[i] = label.transform;
-		}
+		m.creditLabels = B.Children<Transform>("creditLabel", m.creditPanel.transform, 3);
+		for (int i = 0; i < 3; i++) m.creditLabels[i].localPosition = new Vector3(0f, -300f * i, 0f);
 		m.creditSpeed = 2f;
 		m.creditPitch = 900f;
 		B.FillIn(m, m.qualitySection, "highQualityToggle", "mediumQualityToggle", "lowQualityToggle", "qualityBackButton");
@@ -87,10 +78,15 @@ public static class MenuScene {
 	static void Pause(PauseMenu m) {
 		B.Fill(m);
 		m.missionWidgets = Widgets(m.missionsList.transform);
-		m.homeButton.transform.localPosition = new Vector3(-200f, -300f, 0f);
-		m.continueButton.transform.localPosition = new Vector3(200f, -300f, 0f);
-		m.homeButtonStartPosition = new Vector3(-800f, -300f, 0f);
-		m.continueButtonStartPosition = new Vector3(800f, -300f, 0f);
+		SlideIn(m.homeButton, m.continueButton, 200f, -300f, out m.homeButtonStartPosition, out m.continueButtonStartPosition);
+	}
+
+	// Two buttons at -x and x, height y, that slide in from the screen's sides.
+	static void SlideIn(UIButton left, UIButton right, float x, float y, out Vector3 leftStart, out Vector3 rightStart) {
+		left.transform.localPosition = new Vector3(-x, y, 0f);
+		right.transform.localPosition = new Vector3(x, y, 0f);
+		leftStart = new Vector3(-800f, y, 0f);
+		rightStart = new Vector3(800f, y, 0f);
 	}
 
 	static void Hud(HUD m) {
@@ -99,15 +95,13 @@ public static class MenuScene {
 		m.scarabRims = B.Children<UISprite>("scarabRim", m.transform, 3);
 		m.gemHolderGemIcons = B.Children<UISprite>("gemHolderGemIcon", m.transform, 3);
 		foreach (GameObject feedback in new[] { m.fireGemFeedback, m.airGemFeedback, m.waterGemFeedback, m.shieldFeedback, m.fastRunFeedback }) feedback.transform.parent = m.feedback.transform;
-		foreach (GameObject frame in new[] { m.messageFrame, m.missionFrame, m.missionUnlockedFrame }) frame.transform.parent = m.messageDialogTween.transform;
-		m.messageDialogLabel.transform.parent = m.messageDialogTween.transform;
+		foreach (GameObject o in new[] { m.messageFrame, m.missionFrame, m.missionUnlockedFrame, m.messageDialogLabel.gameObject }) o.transform.parent = m.messageDialogTween.transform;
 		m.messageDialogTween.from = new Vector3(0f, 600f, 0f);
 		m.messageDialogTween.to = new Vector3(0f, 300f, 0f);
 		m.messageDialogTween.duration = 0.5f;
 		foreach (TweenScale t in new[] { m.multiplierBounce, m.scarabBounce }) Bounce(t);
 		B.Add<UIWidget>(m.crossAir);
-		CrossAir crossAir = B.Add<CrossAir>(m.crossAir);
-		B.Fill(crossAir);
+		CrossAir crossAir = B.Fill(B.Add<CrossAir>(m.crossAir));
 		crossAir.fadingSpeed = 2f;
 		crossAir.rotationSpeed = 30f;
 	}
@@ -118,15 +112,11 @@ public static class MenuScene {
 		m.missionBounces = new TweenScale[m.missionWidgets.Length];
 		for (int i = 0; i < m.missionWidgets.Length; i++) m.missionBounces[i] = Bounce(B.Add<TweenScale>(m.missionWidgets[i].checkmark));
 		foreach (TweenScale t in new[] { m.coinBounce, m.distanceBounce, m.multiplierBounce, m.pointBounce, m.pointDeltaBounce }) Bounce(t);
-		m.powerUpButton.transform.localPosition = new Vector3(-200f, -400f, 0f);
-		m.homeButton.transform.localPosition = new Vector3(200f, -400f, 0f);
-		m.powerUpButtonStartPosition = new Vector3(-800f, -400f, 0f);
-		m.homeButtonStartPosition = new Vector3(800f, -400f, 0f);
+		SlideIn(m.powerUpButton, m.homeButton, 200f, -400f, out m.powerUpButtonStartPosition, out m.homeButtonStartPosition);
 	}
 
 	static TweenScale Bounce(TweenScale t) {
 		t.from = new Vector3(1.3f, 1.3f, 1f);
-		t.to = Vector3.one;
 		t.duration = 0.3f;
 		return t;
 	}
@@ -134,17 +124,15 @@ public static class MenuScene {
 	static void PowerUps(PowerUpMenu m) {
 		B.Fill(m);
 		B.Fill(m.dragScrollView);
-		PowerUpContainer[] all = { m.powerUpContainerGem, m.powerUpContainerCoins, m.powerUpContainerMultiplier, m.powerUpContainerShieldPath, m.powerUpContainerShieldDuration, m.powerUpContainerSuperRun, m.powerUpContainerScorpions, m.powerUpContainerBats };
-		for (int i = 0; i < all.Length; i++) {
-			PowerUpContainer c = B.Fill(all[i]);
-			c.powerUpType = (PowerUpType)i;
+		foreach (PowerUpContainer c in new[] { m.powerUpContainerGem, m.powerUpContainerCoins, m.powerUpContainerMultiplier, m.powerUpContainerShieldPath, m.powerUpContainerShieldDuration, m.powerUpContainerSuperRun, m.powerUpContainerScorpions, m.powerUpContainerBats }) {
+			B.Fill(c);
 			c.prices = new int[] { 500, 1500, 4000, 10000, 25000 };
 			c.lockedUnlockedIcons = B.Children<UISprite>("lockedUnlockedIcon", c.transform, c.prices.Length);
 		}
 	}
 
 	static void Purchase(PurchaseMenu m) {
-		B.FillIn(m, m.transform, "closeButton", "coinsCounter", "revertPurchase", "scrollPanel", "purchaseWaitPanel", "purchasaMessageInfoPanel", "codeProductButton");
+		B.FillIn(m, m.transform, "scrollPanel", "purchasaMessageInfoPanel");
 		B.FillIn(m, m.scrollPanel.transform, "purchaseContainerCoins1", "purchaseContainerVase1", "purchaseContainerCoffer1", "purchaseContainerCoins2", "purchaseContainerVase2", "purchaseContainerCoffer2");
 		B.FillIn(m, m.purchasaMessageInfoPanel.transform, "purchasesOffText", "serverErrorText");
 		PurchaseContainer[] all = { m.purchaseContainerCoins1, m.purchaseContainerVase1, m.purchaseContainerCoffer1, m.purchaseContainerCoins2, m.purchaseContainerVase2, m.purchaseContainerCoffer2 };

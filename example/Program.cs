@@ -7,20 +7,21 @@ public static class Program {
 	public static int Main(string[] args) {
 		string scene = null, language = null;
 		int seed = 0;
-		for (int i = 0; i + 1 < args.Length; i += 2) {
-			switch (args[i]) {
-				case "--scene": scene = args[i + 1]; break;
-				case "--language": language = args[i + 1]; break;
-				case "--seed": seed = int.Parse(args[i + 1]); break;
-				default: Console.Error.WriteLine("usage: Example [--scene NAME] [--language NAME] [--seed N]"); return 2;
+		SystemLanguage known;
+		for (int i = 0; i < args.Length; i += 2) {
+			string value = i + 1 < args.Length ? args[i + 1] : null;
+			switch (value == null ? null : args[i]) {
+				case "--scene" when Host.scenes.ContainsKey(value): scene = value; break;
+				case "--language" when Enum.TryParse(value, true, out known): language = value; break;
+				case "--seed" when int.TryParse(value, out seed): break;
+				default:
+					Console.Error.WriteLine("usage: Example [--scene " + string.Join("|", Host.scenes.Keys) + "] [--language NAME] [--seed N]");
+					return 2;
 			}
 		}
-		try {
-			Host.Start(scene, language, seed);
-		} catch (Exception e) when (e is System.Collections.Generic.KeyNotFoundException || e is ArgumentException) {
-			Console.Error.WriteLine("unknown scene or language (scenes: MenuScene, ExternalScene, MainScene, ShowAssets)");
-			return 2;
-		}
+		Host.Start(scene, language, seed);
+		// The first frame is on screen before anything is typed.
+		Host.Step();
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null) {
 			string output = Host.Run(line);

@@ -21,17 +21,17 @@ public static class ShowAssetsScene {
 		sa.leoAnimator.runtimeAnimatorController = LeoController();
 		leo.shieldAnimation = B.Child<ObstacleAnimation>("shieldAnimation", leo.transform, false);
 		B.Fill(leo);
+		leo.beam.localPosition = new Vector3(0, 0.5f, 0.3f);
+		leo.beamEnd.localPosition = new Vector3(0, 0.5f, 1.3f);
 		sa.leoAnimation = leo;
 		sa.leo = leo.gameObject;
-		sa.scorpionAnimation = Enemy<ScorpionAnimation>("scorpion", sa.objectsPivot);
+		sa.scorpionAnimation = MainScene.Anim<ScorpionAnimation>("scorpion", sa.objectsPivot);
 		sa.scorpion = sa.scorpionAnimation.gameObject;
-		sa.batAnimation = Enemy<BatAnimation>("bat", sa.objectsPivot);
+		sa.batAnimation = MainScene.Anim<BatAnimation>("bat", sa.objectsPivot);
 		sa.bat = sa.batAnimation.gameObject;
-		sa.environmentObjects = new GameObject[3];
-		for (int i = 0; i < 3; i++) sa.environmentObjects[i] = B.Object("environmentObjects" + i, sa.objectsPivot);
+		sa.environmentObjects = B.Objects("environmentObjects", sa.objectsPivot, 3);
 
 		// Each button named after its ShowAssets field (the subject ones after their handler), its click set as in the scene.
-		Transform ui = B.Object("UI", root.transform).transform;
 		var clicks = new Dictionary<string, EventDelegate.Callback> {
 			{ "buttonShowLeo", sa.ButtonShowLeo }, { "buttonShowScorpion", sa.ButtonShowScorpion },
 			{ "buttonShowBat", sa.ButtonShowBat }, { "buttonShowEnvironment", sa.ButtonShowEnvironment },
@@ -45,20 +45,12 @@ public static class ShowAssetsScene {
 			{ "buttonNextBlock", sa.ButtonNextBlock },
 		};
 		foreach (var c in clicks) {
-			UIButton b = B.Child<UIButton>(c.Key, ui);
+			UIButton b = B.Child<UIButton>(c.Key, root.transform);
 			EventDelegate.Set(b.onClick, c.Value);
 			typeof(ShowAssets).GetField(c.Key)?.SetValue(sa, b.gameObject);
 		}
 		sa.buttonHelmetText = B.Child<UILabel>("buttonHelmetText", sa.buttonHelmet.transform);
 		root.SetActive(true);
-	}
-
-	static T Enemy<T>(string name, Transform parent) where T : EnemyAnimation {
-		T e = B.Child<T>(name, parent);
-		B.Add<Animator>(e.gameObject);
-		e.renderers = new[] { B.Child<Renderer>("body", e.transform) };
-		e.flashingMaterial = new Material();
-		return e;
 	}
 
 	// Leo's showcase states. Each time Leo is shown the animator starts over from "Start", which goes

@@ -11,9 +11,7 @@ public static class SplashScene {
 		splash.delay = 0.5f;
 		splash.duration = 1f;
 		// The splash camera and the logos go once the fade ends.
-		GameObject splashCamera = B.Object("splashCamera");
-		B.Add<Camera>(splashCamera);
-		splash.splashObjects = new[] { splashCamera, splash.egyxosLogo, splash.egyxosLogoRU, splash.belvaDexLogo, splash.belvaDexLogoOverlay };
+		splash.splashObjects = new[] { B.Object("splashCamera"), splash.egyxosLogo, splash.egyxosLogoRU, splash.belvaDexLogo, splash.belvaDexLogoOverlay };
 		root.SetActive(true);
 	}
 }

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
 	public enum Ease { Linear, InOutSine, OutQuad }
 
-	public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+	public enum LogBehaviour { ErrorsOnly }
 
 	public abstract class Tween
 	{
@@ -79,7 +79,7 @@ namespace DG.Tweening
 			Engine.OnReset += tweens.Clear;
 		}
 
-		public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { }
+		public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour) { }
 
 		static void Update()
 		{

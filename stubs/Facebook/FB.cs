@@ -5,11 +5,7 @@ namespace Facebook.Unity
 {
 	public static class FB
 	{
-		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
-		{
-			if (onInitComplete != null)
-				onInitComplete();
-		}
+		public static void Init(InitDelegate onInitComplete) { onInitComplete(); }
 
 		public static void ActivateApp() { Debug.Log("FB.ActivateApp: app activation logged"); }
 	}

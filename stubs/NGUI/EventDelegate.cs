@@ -7,7 +7,7 @@ public class EventDelegate
 
 	Callback callback;
 
-	public EventDelegate(Callback call) { callback = call; }
+	EventDelegate(Callback call) { callback = call; }
 
 	public static void Set(List<EventDelegate> list, Callback call) { list.Clear(); list.Add(new EventDelegate(call)); }
 

@@ -8,12 +8,8 @@ public class UIButton : MonoBehaviour
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	// False while the button or its collider is disabled; setting it switches the collider (the button without one).
-	public bool isEnabled
-	{
-		get { Collider c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); }
-		set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; }
-	}
+	// False while the button or its collider is disabled.
+	public bool isEnabled { get { Collider c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); } }
 
 	void OnClick()
 	{

@@ -6,7 +6,7 @@ public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
 	public float delay;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
+	List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float factor, direction = 1f, startTime;
 	bool started;

@@ -11,10 +11,7 @@ namespace Prime31
 
 	public class GPGPlayerInfo
 	{
-		public string playerId = "local";
-		public string name = "Player";
-
-		public override string ToString() { return "<GPGPlayerInfo> playerId: " + playerId + ", name: " + name; }
+		public override string ToString() { return "<GPGPlayerInfo> playerId: local, name: Player"; }
 	}
 
 	public class GPGSnapshot
@@ -64,8 +61,9 @@ namespace Prime31
 		{
 			var store = Read();
 			store[name] = data;
-			if (SnapshotsFile() != null)
-				File.WriteAllLines(SnapshotsFile(), store.Select(e => e.Key + "\t" + Convert.ToBase64String(e.Value)));
+			string file = SnapshotsFile();
+			if (file != null)
+				File.WriteAllLines(file, store.Select(e => e.Key + "\t" + Convert.ToBase64String(e.Value)));
 			GPGManager.Saved();
 		}
 
@@ -74,9 +72,7 @@ namespace Prime31
 		static Dictionary<string, byte[]> Read()
 		{
 			string file = SnapshotsFile();
-			if (file == null)
-				return memory;
-			return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(e => e[0], e => Convert.FromBase64String(e[1])) : new Dictionary<string, byte[]>();
+			return file == null ? memory : File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(e => e[0], e => Convert.FromBase64String(e[1])) : new Dictionary<string, byte[]>();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Utils.logObject (prints an object, lists and dictionaries item by item) and its older namespace P31.
+// Stand-in for Prime31's Utils.logObject (prints an object, lists item by item) and its older namespace P31.
 using System.Collections;
 using UnityEngine;
 
@@ -8,10 +8,7 @@ namespace Prime31
 	{
 		public static void logObject(object obj)
 		{
-			if (obj is IDictionary dict)
-				foreach (DictionaryEntry e in dict)
-					Debug.Log(e.Key + ": " + e.Value);
-			else if (obj is IEnumerable list && !(obj is string))
+			if (obj is IEnumerable list)
 				foreach (object item in list)
 					Debug.Log(item);
 			else

@@ -5,14 +5,11 @@ using UnityEngine;
 public class UniRate : MonoBehaviour
 {
 	const string usesKey = "UniRateUses", stoppedKey = "UniRateStopped";
+	const int usesUntilPrompt = 10;
 
 	public static UniRate Instance { get; private set; }
 
 	public event Action OnPromptedForRating;
-
-	public int usesUntilPrompt = 10;
-	public UniRateMarketType marketType;
-	public string marketPackageName = "com.example.runner";
 
 	static UniRate() { Engine.OnReset += () => Instance = null; }
 
@@ -31,7 +28,7 @@ public class UniRate : MonoBehaviour
 
 	void UniRateUserWantToRate()
 	{
-		Debug.Log("UniRate: opening " + (marketType == UniRateMarketType.AmazonAppstore ? "amzn://apps/android?p=" : "market://details?id=") + marketPackageName);
+		Debug.Log("UniRate: opening market://details?id=com.example.runner");
 		Stop();
 	}
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash;
-		public float normalizedTime;
 	}
 
 	// Built by a scene: the first state added is the start state.
@@ -50,7 +49,6 @@ namespace UnityEngine
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		AnimatorState state;
 		float time;
-		bool entered;
 
 		public static int StringToHash(string name)
 		{
@@ -66,11 +64,10 @@ namespace UnityEngine
 
 		public bool IsInTransition(int layerIndex) { return false; }
 
-		public void Play(string stateName)
+		void Play(string stateName)
 		{
 			state = runtimeAnimatorController.states.Find(s => s.name == stateName);
 			time = 0f;
-			entered = true;
 		}
 
 		AnimatorState Current()
@@ -82,8 +79,7 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorState s = Current();
-			if (s == null) return new AnimatorStateInfo();
-			return new AnimatorStateInfo { nameHash = StringToHash("Base Layer." + s.name), normalizedTime = s.length > 0f ? time / s.length : 0f };
+			return s == null ? new AnimatorStateInfo() : new AnimatorStateInfo { nameHash = StringToHash("Base Layer." + s.name) };
 		}
 
 		// As in Unity, an animator whose object is deactivated starts again from its first state.
@@ -94,8 +90,7 @@ namespace UnityEngine
 		{
 			AnimatorState s = Current();
 			if (s == null) return;
-			float from = entered ? -1f : time;
-			entered = false;
+			float from = time;
 			time += Time.deltaTime;
 			foreach ((float t, string message) in s.events.ToArray())
 			{

@@ -3,9 +3,9 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+	public enum RuntimePlatform { IPhonePlayer, Android }
+	public enum ScreenOrientation { Portrait, AutoRotation }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public enum SystemLanguage
 	{
@@ -38,15 +38,13 @@ namespace UnityEngine
 			systemLanguage = DefaultLanguage();
 			Screen.orientation = ScreenOrientation.Portrait;
 			Screen.autorotateToLandscapeLeft = Screen.autorotateToLandscapeRight = Screen.autorotateToPortrait = Screen.autorotateToPortraitUpsideDown = true;
-			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			QualitySettings.Reset();
 		}
 	}
 
-	public sealed class AsyncOperation : YieldInstruction
+	public sealed class AsyncOperation
 	{
-		internal bool m_Done;
-		public bool isDone => m_Done;
+		public bool isDone { get; internal set; }
 	}
 
 	public static class Screen
@@ -58,14 +56,14 @@ namespace UnityEngine
 		public static bool autorotateToLandscapeRight { get; set; } = true;
 		public static bool autorotateToPortrait { get; set; } = true;
 		public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public static class QualitySettings
 	{
 		static int s_Level = 2;
 		public static int GetQualityLevel() => s_Level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => s_Level = index;
+		public static void SetQualityLevel(int index) => s_Level = index;
 		public static int vSyncCount { get; set; } = 1;
 		public static int antiAliasing { get; set; }
 		internal static void Reset() { s_Level = 2; vSyncCount = 1; antiAliasing = 0; }
@@ -82,10 +80,5 @@ namespace UnityEngine
 	public sealed class HideInInspector : Attribute { }
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		internal Type m_Type;
-		public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
-	}
+	public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
 }

@@ -1,25 +1,19 @@
 // Stand-in for UnityEngine's AudioSource, AudioListener and AudioClip: they keep their state and make no sound.
 namespace UnityEngine
 {
-	public class AudioClip : Object
-	{
-		// Seconds; 0 = plays until stopped.
-		public float length;
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		bool playing;
-		float end;
 
-		// True after Play until Stop, or until the clip's length has passed when it has one.
-		public bool isPlaying { get { return playing && (clip == null || clip.length <= 0f || Time.realtimeSinceStartup < end); } }
+		// True after Play until Stop.
+		public bool isPlaying { get; private set; }
 
-		public void Play() { playing = true; end = Time.realtimeSinceStartup + (clip == null ? 0f : clip.length); }
+		public void Play() { isPlaying = true; }
 
-		public void Stop() { playing = false; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour

@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		protected virtual Vector3 BoxSize { get { return size; } }
 
-		internal bool Live { get { return this != null && enabled && gameObject.activeInHierarchy; } }
-
 		// World axis-aligned bounds of the box's eight corners.
 		internal void GetBox(out Vector3 min, out Vector3 max)
 		{
@@ -39,7 +37,7 @@ namespace UnityEngine
 		// Exit once they part or one is disabled, deactivated or destroyed. Both objects get the message, with the other collider.
 		static void TriggerPass()
 		{
-			Collider[] live = FindObjectsOfType<Collider>().Where(c => c.Live).ToArray();
+			Collider[] live = FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
 			Vector3[] min = new Vector3[live.Length], max = new Vector3[live.Length];
 			for (int i = 0; i < live.Length; i++) live[i].GetBox(out min[i], out max[i]);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();

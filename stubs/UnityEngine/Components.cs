@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool m_Active = true;
 		readonly Transform m_Transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			m_Name = name;
@@ -37,8 +36,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type componentType)
 		{
-			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
 			m_Comps.Add(c);
@@ -47,50 +44,26 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (var c in m_Comps) if (c is T t) return t; return default; }
-		public Component GetComponent(Type type) => m_Comps.Find(type.IsInstanceOfType);
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			var a = GetComponentsInChildren<T>(includeInactive);
-			return a.Length > 0 ? a[0] : default;
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			Collect(this, r, includeInactive);
-			return r.ToArray();
-		}
-
-		static void Collect<T>(GameObject g, List<T> r, bool includeInactive)
-		{
-			if (!includeInactive && !g.activeInHierarchy) return;
-			foreach (var c in g.m_Comps) if (c is T t) r.Add(t);
-			foreach (var ch in g.m_Transform.m_Children) Collect(ch.m_GameObject, r, includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (var t = m_Transform; t != null; t = t.m_Parent)
-				if (t.m_GameObject.activeInHierarchy && t.m_GameObject.GetComponent<T>() is T c) return c;
-			return default;
-		}
 
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (var c in m_Comps.ToArray()) if (c is Behaviour && !c.m_Destroyed) Engine.Send(c, methodName, value);
+			foreach (var c in m_Comps.ToArray()) if (c is Behaviour && !c.m_Destroyed) Engine.Call(c, methodName, value);
 		}
 
 		internal void Kill()
 		{
-			var p = m_Transform.m_Parent;
-			if (p != null) { p.m_Children.Remove(m_Transform); m_Transform.m_Parent = null; }
+			m_Transform.m_Parent?.m_Children.Remove(m_Transform);
 			KillTree();
 		}
 
 		void KillTree()
 		{
-			foreach (var c in m_Comps.ToArray()) c.Kill();
+			foreach (var c in m_Comps)
+			{
+				if (c is Behaviour b && b.m_Live) { b.m_Live = false; Engine.Call(b, "OnDisable"); }
+				c.m_Destroyed = true;
+				if (c is MonoBehaviour m) Engine.StopCoroutines(m, null);
+			}
 			foreach (var ch in m_Transform.m_Children.ToArray()) ch.m_GameObject.KillTree();
 			m_Destroyed = true;
 		}
@@ -101,24 +74,31 @@ namespace UnityEngine
 		internal GameObject m_GameObject;
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject.transform;
-		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
+		public string tag => m_GameObject.tag;
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 		public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
 
-		internal void Kill()
+		public T GetComponentInChildren<T>() { var a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : default; }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			if (this is Behaviour b)
-			{
-				if (b.m_Live) { b.m_Live = false; Engine.Call(b, "OnDisable"); }
-				if (b.m_Awoken) Engine.Call(b, "OnDestroy");
-			}
-			m_Destroyed = true;
-			if (this is MonoBehaviour m) Engine.StopCoroutines(m, null);
-			if (!(this is Transform)) m_GameObject.m_Comps.Remove(this);
+			var r = new List<T>();
+			Collect(m_GameObject, r, includeInactive);
+			return r.ToArray();
+		}
+
+		static void Collect<T>(GameObject g, List<T> r, bool includeInactive)
+		{
+			if (!includeInactive && !g.activeInHierarchy) return;
+			foreach (var c in g.m_Comps) if (c is T t) r.Add(t);
+			foreach (var ch in g.transform.m_Children) Collect(ch.m_GameObject, r, includeInactive);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			for (var t = transform; t != null; t = t.m_Parent)
+				if (t.m_GameObject.activeInHierarchy && t.m_GameObject.GetComponent<T>() is T c) return c;
+			return default;
 		}
 	}
 
@@ -135,35 +115,22 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopCoroutine(IEnumerator routine) { if (routine != null) Engine.StopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
+		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-		internal object m_Wait;
 		internal double m_Until;
 		internal int m_Frame;
 		internal bool m_Done;
-	}
-
-	// a yielded one keeps its coroutine waiting while keepWaiting is true (WWW builds on it)
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
 	}
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static readonly List<(string, AsyncOperation)> pending = new List<(string, AsyncOperation)>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<(int, Action)> s_Deferred = new List<(int, Action)>();
-		static int s_Building;
+		static bool s_Building;
 		static double s_Fixed;
 
 		public static bool quitRequested;
@@ -23,9 +23,10 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) => s_Scenes[name] = build;
 		public static void LoadScene(string name)
 		{
-			s_Building++;
-			try { s_Scenes[name](); } finally { s_Building--; }
-			if (s_Building == 0) foreach (var b in behaviours.ToArray()) Sync(b);
+			s_Building = true;
+			s_Scenes[name]();
+			s_Building = false;
+			foreach (var b in behaviours.ToArray()) Sync(b);
 		}
 
 		public static void Defer(Action action) => s_Deferred.Add((Time.frameCount, action));
@@ -33,7 +34,7 @@ namespace UnityEngine
 		public static void SendToAll(string message, object arg = null)
 		{
 			foreach (var b in behaviours.ToArray())
-				if (!b.m_Destroyed && b.m_Awoken && b is MonoBehaviour && b.gameObject.activeInHierarchy) Send(b, message, arg);
+				if (!b.m_Destroyed && b.m_Awoken && b.gameObject.activeInHierarchy) Call(b, message, arg);
 		}
 
 		public static void Step(float seconds)
@@ -44,21 +45,21 @@ namespace UnityEngine
 			Input.NextFrame();
 			var loads = pending.ToArray();
 			pending.Clear();
-			foreach (var (name, op) in loads) { LoadScene(name); op.m_Done = true; }
+			foreach (var (name, op) in loads) { LoadScene(name); op.isDone = true; }
 
 			var bs = behaviours.ToArray();
 			foreach (var b in bs)
 				if (b.m_Live && !b.m_Started)
 				{
 					b.m_Started = true;
-					if (Call(b, "Start") is IEnumerator e && b is MonoBehaviour m) m.StartCoroutine(e);
+					Call(b, "Start");
 				}
-			for (s_Fixed += Time.deltaTime; s_Fixed >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0; s_Fixed -= Time.fixedDeltaTime)
+			for (s_Fixed += Time.deltaTime; s_Fixed >= Time.fixedDeltaTime; s_Fixed -= Time.fixedDeltaTime)
 				foreach (var b in bs) if (b.m_Live && b.m_Started) Call(b, "FixedUpdate");
 			foreach (var b in bs) if (b.m_Live && b.m_Started) Call(b, "Update");
 
 			foreach (var c in s_Coroutines.ToArray())
-				if (!c.m_Done && c.m_Frame < Time.frameCount && Ready(c)) Run(c);
+				if (!c.m_Done && c.m_Frame < Time.frameCount && Time.s_Time >= c.m_Until) Run(c);
 			s_Coroutines.RemoveAll(c => c.m_Done);
 
 			var due = s_Deferred.FindAll(d => d.Item1 < Time.frameCount);
@@ -75,7 +76,7 @@ namespace UnityEngine
 		{
 			foreach (var g in objects)
 			{
-				foreach (var c in g.m_Comps) { c.m_Destroyed = true; if (c is Behaviour b) b.m_Live = false; }
+				foreach (var c in g.m_Comps) c.m_Destroyed = true;
 				g.m_Destroyed = true;
 			}
 			objects.Clear();
@@ -83,7 +84,7 @@ namespace UnityEngine
 			pending.Clear();
 			s_Coroutines.Clear();
 			s_Deferred.Clear();
-			s_Building = 0;
+			s_Building = false;
 			s_Fixed = 0;
 			Time.Reset();
 			Input.Reset();
@@ -99,7 +100,7 @@ namespace UnityEngine
 		internal static void Sync(Behaviour b)
 		{
 			if (b.m_Destroyed) return;
-			if (!b.m_Awoken && s_Building == 0 && b.gameObject.activeInHierarchy)
+			if (!b.m_Awoken && !s_Building && b.gameObject.activeInHierarchy)
 			{
 				b.m_Awoken = true;
 				Call(b, "Awake");
@@ -129,36 +130,18 @@ namespace UnityEngine
 			return s_Methods[(type, name)] = l.ToArray();
 		}
 
-		static object Invoke(MethodInfo m, object target, object[] args)
-		{
-			try { return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); }
-			catch (Exception e) { Console.Error.WriteLine(e); return null; }
-		}
-
-		// a life-cycle message: the parameterless method of that name
-		internal static object Call(object target, string name)
-		{
-			foreach (var m in Methods(target.GetType(), name))
-				if (m.GetParameters().Length == 0) return Invoke(m, target, null);
-			return null;
-		}
-
-		// SendMessage: the method taking the value if there is one, else the parameterless one
-		internal static void Send(object target, string name, object arg)
+		// the method taking the value if there is one, else the parameterless one
+		internal static void Call(object target, string name, object arg = null)
 		{
 			var ms = Methods(target.GetType(), name);
-			MethodInfo pick = null;
-			if (arg != null) pick = Array.Find(ms, m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(arg));
-			pick ??= Array.Find(ms, m => m.GetParameters().Length == 0) ?? (ms.Length > 0 ? ms[0] : null);
-			if (pick == null) return;
-			var ps = pick.GetParameters();
-			Invoke(pick, target, ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
+			var m = Array.Find(ms, x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) ?? Array.Find(ms, x => x.GetParameters().Length == 0);
+			try { m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null); }
+			catch (Exception e) { Console.Error.WriteLine(e); }
 		}
 
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Console.Error.WriteLine("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -177,18 +160,9 @@ namespace UnityEngine
 				if (c.m_Owner == (object)owner && (routine == null || c.m_Root == routine)) c.m_Done = true;
 		}
 
-		static bool Ready(Coroutine c) => c.m_Wait switch
-		{
-			WaitForSeconds _ => Time.s_Time >= c.m_Until,
-			Coroutine n => n.m_Done,
-			AsyncOperation op => op.isDone,
-			_ => true,
-		};
-
 		static void Run(Coroutine c)
 		{
 			c.m_Frame = Time.frameCount;
-			c.m_Wait = null;
 			while (!c.m_Done)
 			{
 				var e = c.m_Stack.Peek();
@@ -204,8 +178,7 @@ namespace UnityEngine
 				}
 				var y = e.Current;
 				if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
-				c.m_Wait = y;
-				if (y is WaitForSeconds w) c.m_Until = Time.s_Time + w.m_Seconds;
+				c.m_Until = y is WaitForSeconds w ? Time.s_Time + w.m_Seconds : 0;
 				return;
 			}
 		}

@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine's Handheld movie player (+ its enums): prints the file name and pauses the app while it "plays", as a phone does.
 namespace UnityEngine
 {
-	public enum FullScreenMovieControlMode { CancelOnInput = 2 }
+	public enum FullScreenMovieControlMode { CancelOnInput }
 
-	public enum FullScreenMovieScalingMode { AspectFit = 1 }
+	public enum FullScreenMovieScalingMode { AspectFit }
 
 	public static class Handheld
 	{

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
-	public enum KeyCode { None = 0, Escape = 27, T = 116 }
+	public enum KeyCode { Escape = 27, T = 116 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get; internal set; }
+		public TouchPhase phase { get; internal set; }
 	}
 
 	public static class Input
@@ -19,7 +18,7 @@ namespace UnityEngine
 		static readonly Queue<Touch> s_Frames = new Queue<Touch>();
 		static readonly List<KeyCode> s_Pending = new List<KeyCode>(), s_Down = new List<KeyCode>();
 		static Touch? s_Touch;
-		static Vector2 s_Delta;
+		static float s_DeltaX;
 
 		// host side: one frame with one touch (consumed one per Step); a key down on the next Step only
 		public static void AddTouchFrame(TouchPhase phase, Vector2 position) => s_Frames.Enqueue(new Touch { phase = phase, position = position });
@@ -29,7 +28,7 @@ namespace UnityEngine
 		{
 			var last = s_Touch;
 			s_Touch = s_Frames.Count > 0 ? s_Frames.Dequeue() : (Touch?)null;
-			s_Delta = last.HasValue && s_Touch.HasValue ? s_Touch.Value.position - last.Value.position : Vector2.zero;
+			s_DeltaX = last.HasValue && s_Touch.HasValue ? s_Touch.Value.position.x - last.Value.position.x : 0;
 			s_Down.Clear();
 			s_Down.AddRange(s_Pending);
 			s_Pending.Clear();
@@ -41,16 +40,16 @@ namespace UnityEngine
 			s_Pending.Clear();
 			s_Down.Clear();
 			s_Touch = null;
-			s_Delta = Vector2.zero;
 		}
 
 		public static int touchCount => s_Touch.HasValue ? 1 : 0;
-		public static Touch GetTouch(int index) => index == 0 && s_Touch.HasValue ? s_Touch.Value : throw new System.IndexOutOfRangeException();
+		public static Touch GetTouch(int index) => s_Touch.Value;
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static bool GetKey(KeyCode key) => s_Down.Contains(key);
 		// a touch counts as the emulated mouse button, as on a phone
 		public static bool anyKey => s_Down.Count > 0 || s_Touch.HasValue;
 		public static bool anyKeyDown => s_Down.Count > 0 || s_Touch?.phase == TouchPhase.Began;
-		public static float GetAxis(string axisName) => axisName == "Mouse X" ? s_Delta.x * 0.1f : axisName == "Mouse Y" ? s_Delta.y * 0.1f : 0;
+		// the game asks for "Mouse X" only
+		public static float GetAxis(string axisName) => s_DeltaX * 0.1f;
 	}
 }

@@ -12,27 +12,15 @@ namespace UnityEngine
 		internal string m_Name = "";
 		internal bool m_Destroyed;
 
-		public string name
-		{
-			get => this is Component c ? c.gameObject.m_Name : m_Name;
-			set { if (this is Component c) c.gameObject.m_Name = value; else m_Name = value; }
-		}
+		public string name => this is Component c ? c.gameObject.m_Name : m_Name;
 
 		static bool Dead(Object o) => (object)o == null || o.m_Destroyed;
 		public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !Dead(o);
 		public override bool Equals(object o) => o is Object x ? this == x : o == null && m_Destroyed;
-		public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static void Destroy(Object obj)
-		{
-			if (Dead(obj)) return;
-			if (obj is GameObject g) g.Kill();
-			else if (obj is Component c) { if (!(c is Transform)) c.Kill(); }
-			else obj.m_Destroyed = true;
-		}
+		public static void Destroy(Object obj) { if (obj is GameObject g && g) g.Kill(); }
 
 		public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
 
@@ -40,41 +28,27 @@ namespace UnityEngine
 		{
 			var r = new List<T>();
 			foreach (var g in Engine.objects)
-				if (!g.m_Destroyed && g.activeInHierarchy)
-				{
-					if (g is T t) r.Add(t);
+				if (g.activeInHierarchy)
 					foreach (var c in g.m_Comps) if (c is T x) r.Add(x);
-				}
 			return r.ToArray();
 		}
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Copy(original, t => { t.m_LocalPosition = position; t.m_LocalRotation = rotation; });
-		}
-
-		public static Object Instantiate(Object original) => Copy(original, null);
 
 		// ---- copying ----
 		static readonly Type[] s_EngineTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 		static readonly Dictionary<Type, bool> s_HasRefs = new Dictionary<Type, bool>();
 
-		static Object Copy(Object original, Action<Transform> place)
+		public static T Instantiate<T>(T original) where T : Component
 		{
-			var go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null) { var o = (Object)original.MemberwiseClone(); o.m_Name += "(Clone)"; return o; }
+			var go = original.gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<(Component, Component)>();
 			var root = CopyTree(go, null, map, pairs);
 			root.m_Name = go.m_Name + "(Clone)";
-			place?.Invoke(root.transform);
 			foreach (var (src, dst) in pairs)
 				foreach (var f in Fields(src.GetType())) f.SetValue(dst, Fix(f.GetValue(src), map));
 			Engine.Refresh(root);
-			return (Object)map[original];
+			return (T)map[original];
 		}
 
 		static GameObject CopyTree(GameObject s, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs)

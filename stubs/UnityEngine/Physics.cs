@@ -21,7 +21,7 @@ namespace UnityEngine
 			float nearest = maxDistance;
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
-				if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				c.GetBox(out Vector3 min, out Vector3 max);
 				float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
 				if (Slab(origin.x, d.x, min.x, max.x, ref t0, ref t1) && Slab(origin.y, d.y, min.y, max.y, ref t0, ref t1) &&
@@ -31,7 +31,7 @@ namespace UnityEngine
 					best = c;
 				}
 			}
-			hitInfo = best == null ? new RaycastHit() : new RaycastHit { point = origin + d * nearest, distance = nearest, m_Collider = best };
+			hitInfo = best == null ? new RaycastHit() : new RaycastHit { point = origin + d * nearest, collider = best };
 			return best != null;
 		}
 
@@ -47,8 +47,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Floor", "Wall", "Enemy" };
-
-		public static int NameToLayer(string layerName) { return Array.IndexOf(layers, layerName); }
+		// the project's layers 8, 9, 10 (Unity's own are 0-7)
+		public static int NameToLayer(string layerName) { int i = Array.IndexOf(new[] { "Floor", "Wall", "Enemy" }, layerName); return i < 0 ? i : i + 8; }
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup => (float)s_Real;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime => 0.02f;
 
 		internal static void Advance(float seconds)
 		{
@@ -29,7 +29,6 @@ namespace UnityEngine
 			deltaTime = unscaledDeltaTime = 0;
 			frameCount = 0;
 			timeScale = 1;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 
@@ -39,7 +38,6 @@ namespace UnityEngine
 		public static void InitState(int seed) => s_Rng = new System.Random(seed);
 		public static int Range(int min, int max) => max > min ? s_Rng.Next(min, max) : min;
 		public static float Range(float min, float max) => min + (float)s_Rng.NextDouble() * (max - min);
-		public static float value => (float)s_Rng.NextDouble();
 	}
 
 	public static class Debug

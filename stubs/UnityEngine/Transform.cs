@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -13,12 +13,9 @@ namespace UnityEngine
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
-		internal Transform() { }
-
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-		public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { set => m_LocalRotation = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
@@ -33,28 +30,28 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
+		Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
-		public Transform parent { get => m_Parent; set => SetParent(value, true); }
-
-		public void SetParent(Transform p, bool worldPositionStays = true)
+		// keeps the world position, rotation and scale
+		public Transform parent
 		{
-			if (p == m_Parent) return;
-			Vector3 pos = position, scale = lossyScale;
-			var rot = rotation;
-			bool was = m_GameObject.activeInHierarchy;
-			m_Parent?.m_Children.Remove(this);
-			m_Parent = p;
-			p?.m_Children.Add(this);
-			if (worldPositionStays) { position = pos; rotation = rot; m_LocalScale = p == null ? scale : Div(scale, p.lossyScale); }
-			if (was != m_GameObject.activeInHierarchy) Engine.Refresh(m_GameObject);
+			get => m_Parent;
+			set
+			{
+				if (value == m_Parent) return;
+				Vector3 pos = position, scale = lossyScale;
+				var rot = rotation;
+				bool was = m_GameObject.activeInHierarchy;
+				m_Parent?.m_Children.Remove(this);
+				m_Parent = value;
+				value?.m_Children.Add(this);
+				position = pos; rotation = rot; m_LocalScale = value == null ? scale : Div(scale, value.lossyScale);
+				if (was != m_GameObject.activeInHierarchy) Engine.Refresh(m_GameObject);
+			}
 		}
 
-		public int childCount => m_Children.Count;
-		public Transform GetChild(int index) => m_Children[index];
 		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
 		static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -78,20 +75,13 @@ namespace UnityEngine
 			return Div(Quaternion.Inverse(m_LocalRotation) * v, m_LocalScale);
 		}
 
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		// in the object's own space
+		public void Rotate(Vector3 eulers) => m_LocalRotation *= Quaternion.Euler(eulers);
+		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			var q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+		// the game moves in world space only
+		public void Translate(Vector3 translation, Space relativeTo) => position += translation;
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition)
 		{
 			var d = worldPosition - position;

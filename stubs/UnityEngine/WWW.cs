@@ -16,7 +16,6 @@ namespace UnityEngine
 		bool image;
 		Texture2D tex;
 
-		public bool isDone { get { return done; } }
 		public string error { get; private set; }
 		public string text { get; private set; }
 		// A blank texture when the body is an image.
