@@ -6,7 +6,7 @@ using B = Build;
 /// the labyrinth holding Leo, and the inactive prefabs the track code copies (track pieces,
 /// obstacles, pickups). Roots are built inactive and switched on at the end, so every Awake finds
 /// its fields set.</summary>
-public static class MainScene {
+public static partial class MainScene {
 	// Lane spacing, plain piece length, stairs length and the short tutorial piece length. The
 	// tutorial asks for its gestures at fixed distances (StateTutorial): Leo starts on the stairs,
 	// six plain pieces follow, so the tutorial coins (pieces 6-8) lie just past 72, the spikes
@@ -44,7 +44,13 @@ public static class MainScene {
 		door.doorPiece = true;
 		TrackPiece stairsPiece = Piece("InitialStairs", stairs, 1, 2);
 		stairsPiece.initialStairsPiece = true;
-		game.trackPiecesPrefab = new TrackPiece[] { corridor, stairsPiece, door };
+		TrackPiece rightTurn = Corner("RightTurn", false, true, "Impact", TriggerSpeedRunType.ROTATE_RIGHT);
+		TrackPiece sideExit = Corner("SideExit", false, true, null, TriggerSpeedRunType.ROTATE_RIGHT_FORWARD);
+		sideExit.turnOnlyOnSide = true;
+		game.trackPiecesPrefab = new TrackPiece[] { corridor, stairsPiece, door, rightTurn,
+			Corner("LeftTurn", true, false, "Impact", TriggerSpeedRunType.ROTATE_LEFT),
+			Corner("Junction", true, true, "Impact", TriggerSpeedRunType.ROTATE_LEFT_ROTATE_RIGHT),
+			Corner("SecretPassage", false, true, "SecretPassage", TriggerSpeedRunType.ROTATE_RIGHT_SLIDE), sideExit, Pit() };
 
 		Spikes spikes = MakeSpikes();
 		ObstacleRockBeam beam = MakeBeam();
@@ -54,19 +60,22 @@ public static class MainScene {
 		foreach (Obstacle[] set in new Obstacle[][] { new Obstacle[] { spikes }, new Obstacle[] { beam }, new Obstacle[] { scorpion },
 				new Obstacle[] { ironBall }, new Obstacle[] { bat }, new Obstacle[] { spikes, bat }, new Obstacle[] { ironBall, scorpion } })
 			game.obstacles.Add(new EgyxosGame.ObstalceSequence { obstacles = set });
+		Traps(game);
 		game.tutorialObstacle.Add(spikes);
 		game.tutorialObstacle.Add(beam);
 
-		// Pieces 0-25 are short tiles (19 takes the spikes); the last one is long, takes the beam at
-		// 11 and holds a scorpion further on for the shooting lesson.
+		// Pieces 0-25 are short tiles (19 takes the spikes); 26 is long, takes the beam at 11 and
+		// holds a scorpion further on for the shooting lesson; 27 is the right turn of the turn
+		// lesson, whose message (192) comes on its approach; six corridors run on past the end of
+		// the tutorial (230).
 		TrackPiece tile = Piece("TutorialTile", tutorial, 1);
-		TrackPiece end = Piece("TutorialEnd", 52, 1, 0, 11);
+		TrackPiece end = Piece("TutorialEnd", 56, 1, 0, 11);
 		Transform guard = Object.Instantiate(scorpion).transform;
 		guard.parent = end.transform;
 		guard.localPosition = new Vector3(0, 0, 45);
 		guard.gameObject.SetActive(true);
-		game.tutorialTrackPiecesPrefab = new TrackPiece[27];
-		for (int i = 0; i < 27; i++) game.tutorialTrackPiecesPrefab[i] = i < 26 ? tile : end;
+		game.tutorialTrackPiecesPrefab = new TrackPiece[34];
+		for (int i = 0; i < 34; i++) game.tutorialTrackPiecesPrefab[i] = i < 26 ? tile : i == 26 ? end : i == 27 ? rightTurn : corridor;
 
 		game.coinPrefab = Pickup("coin", Collectible.Type.COIN);
 		game.shieldPrefab = Pickup("shield", Collectible.Type.SHIELD);
@@ -109,13 +118,22 @@ public static class MainScene {
 		return leo;
 	}
 
+	// A piece with its colours and decorations, no obstacle spawns and no coins.
+	static TrackPiece NewPiece(string name, int pool) {
+		TrackPiece p = B.Add<TrackPiece>(B.Object(name, prefabs, false));
+		p.numberObjectPool = pool;
+		p.enemyObstalcesSpawns = new Transform[0];
+		p.pieceColors = B.Objects("color", p.transform, 3);
+		p.pieceDecorations = B.Objects("decoration", p.transform, 2);
+		return p;
+	}
+
 	/// <summary>A straight piece: the start group's lane nodes link on to the next piece at nextNode,
 	/// length ahead; a piece that drops (the stairs) has an end group halfway down. Obstacle spawns
 	/// across the three lanes at spawnZ (default the middle), three coins a lane and full rows.</summary>
 	static TrackPiece Piece(string name, float length, int pool, float drop = 0, float spawnZ = -1) {
-		TrackPiece p = B.Add<TrackPiece>(B.Object(name, prefabs, false));
+		TrackPiece p = NewPiece(name, pool);
 		Transform t = p.transform;
-		p.numberObjectPool = pool;
 		TrackLinkNodeGroup start = Group("start", t, 0, 0, null), last = start;
 		if (drop != 0) last = Group("end", t, -drop / 2, length / 2, start);
 		last.nextNode = Point("nextNode", t, 0, -drop, length);
@@ -134,9 +152,81 @@ public static class MainScene {
 		p.collectiblesCompleteLeftSpawns = coins[3];
 		p.collectiblesCompleteCenterSpawns = coins[4];
 		p.collectiblesCompleteRightSpawns = coins[5];
-		p.pieceColors = B.Objects("color", t, 3);
-		p.pieceDecorations = B.Objects("decoration", t, 2);
 		return p;
+	}
+
+	/// <summary>A corner: the lanes run on into a square of three rows, where a swipe toward an open
+	/// side turns Leo at the next row (TrackPathFollower). A way out to a side is an end group of the
+	/// nodes along that side, its nextNode a lane beyond, facing out; straight on, the last row is the
+	/// end group. Ahead of the last row stands a wall ("Impact"), a low secret passage
+	/// ("SecretPassage", passed sliding, after which the way goes straight on) or nothing (straight
+	/// on). A marker on the approach tells a super run how to pass.</summary>
+	static TrackPiece Corner(string name, bool left, bool right, string ahead, TriggerSpeedRunType steer) {
+		const float approach = 8;
+		TrackPiece p = NewPiece(name, 2);
+		Transform t = p.transform;
+		p.turnLeft = left;
+		p.turnRight = right;
+		p.waitPiece = true;
+		TrackLinkNodeGroup[] rows = new TrackLinkNodeGroup[4];
+		rows[0] = Group("start", t, 0, 0, null);
+		for (int i = 1; i < 4; i++) rows[i] = Group("row" + i, t, 0, approach + (i - 1) * lane, rows[i - 1]);
+		List<TrackLinkNodeGroup> groups = new List<TrackLinkNodeGroup> { rows[0] };
+		float end = approach + 2 * lane;
+		if (right) groups.Add(Exit("rightExit", t, rows[3].rightNode, rows[2].rightNode, rows[1].rightNode, new Vector3(2 * lane, 0, end - lane), 90));
+		if (left) groups.Add(Exit("leftExit", t, rows[1].leftNode, rows[2].leftNode, rows[3].leftNode, new Vector3(-2 * lane, 0, end - lane), -90));
+		if (ahead != "Impact") {
+			rows[3].nextNode = Point("nextNode", rows[3].transform, 0, 0, 3);
+			groups.Add(rows[3]);
+		}
+		if (ahead != null) Block(ahead == "Impact" ? "wall" : "secretPassage", t, end + 2, 2, 1, 2, ahead).layer = LayerMask.NameToLayer("Wall");
+		p.nodeGroups = groups.ToArray();
+		// A piece with more than one way out ends its sequence, so each way gets a branch.
+		p.lastPiece = groups.Count > 2;
+		Block("steer", t, 3, 2, 1, 2, "TriggerSuperRun").AddComponent<TriggerSpeedRun>().type = steer;
+		return p;
+	}
+
+	// A way out to the side through these nodes; the next piece starts at, turned by yaw.
+	static TrackLinkNodeGroup Exit(string name, Transform piece, TrackNode left, TrackNode center, TrackNode right, Vector3 at, float yaw) {
+		TrackLinkNodeGroup g = B.Child<TrackLinkNodeGroup>(name, piece);
+		g.leftNode = left;
+		g.centerNode = center;
+		g.rightNode = right;
+		g.nextNode = Point("nextNode", g.transform, at.x, at.y, at.z);
+		g.nextNode.localEulerAngles = new Vector3(0, yaw, 0);
+		return g;
+	}
+
+	/// <summary>A pit across the lanes: floor before and after the gap, the "Ravine" trigger over it
+	/// (where Leo stands only on floor) and the "Abyss" below it. A super run jumps at the marker and
+	/// may not jump or slide by itself on the way to it.</summary>
+	static TrackPiece Pit() {
+		const float length = 36, edge = 8, gap = 4;
+		TrackPiece p = NewPiece("Pit", 2);
+		p.abyssPiece = p.fallPiece = p.waitPiece = p.noLastPiece = true;
+		Transform t = p.transform;
+		TrackLinkNodeGroup start = Group("start", t, 0, 0, null);
+		start.nextNode = Point("nextNode", t, 0, 0, length);
+		p.nodeGroups = new TrackLinkNodeGroup[] { start };
+		foreach (Vector2 span in new Vector2[] { new Vector2(0, edge), new Vector2(edge + gap, length) }) {
+			GameObject floor = Block("floor", t, (span.x + span.y) / 2, span.y - span.x, -0.5f, 1, null);
+			floor.layer = LayerMask.NameToLayer("Floor");
+			floor.GetComponent<Collider>().isTrigger = false;
+		}
+		Block("ravine", t, edge + gap / 2, gap + 4, 0, 6, "Ravine");
+		Block("abyss", t, edge + gap / 2, gap, -2.3f, 4, "Abyss");
+		Block("noJumpSlide", t, 2, 4, 1, 2, "TriggerDisableJumpSlide");
+		Block("steer", t, edge - 2.5f, 1, 1, 2, "TriggerSuperRun").AddComponent<TriggerSpeedRun>().type = TriggerSpeedRunType.JUMP;
+		return p;
+	}
+
+	// An object across the lanes at z with a trigger box depth long and height tall, centred at y.
+	static GameObject Block(string name, Transform piece, float z, float depth, float y, float height, string tag) {
+		GameObject go = B.Object(name, piece);
+		go.transform.localPosition = new Vector3(0, 0, z);
+		Box(go, y, new Vector3(3 * lane + 1, height, depth), tag);
+		return go;
 	}
 
 	// Left, center and right nodes; each node's leftNode is its left neighbour (TrackNode.Awake sets

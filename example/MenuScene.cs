@@ -17,6 +17,8 @@ public static class MenuScene {
 			}
 		}
 		B.Fill(mc);
+		// The frame rate over every screen, shown and hidden with T.
+		B.Add<FPSCounter>(B.Child<UILabel>("fpsLabel", mc.transform).gameObject);
 
 		MainMenu(mc.mainMenu);
 		Settings(mc.settingsMenu);
@@ -104,6 +106,13 @@ public static class MenuScene {
 		CrossAir crossAir = B.Fill(B.Add<CrossAir>(m.crossAir));
 		crossAir.fadingSpeed = 2f;
 		crossAir.rotationSpeed = 30f;
+		// Fitted to the screen's shape: the pause button in the top corner, the points smaller on a
+		// narrow (16:9) screen.
+		AspectRatioAnchor corner = B.Add<AspectRatioAnchor>(m.pauseButton.gameObject);
+		corner.position4_3 = new Vector3(-420f, 580f, 0f);
+		corner.position16_9 = new Vector3(-300f, 580f, 0f);
+		AspectRatioStretch fit = B.Add<AspectRatioStretch>(m.pointLabel.gameObject);
+		fit.scale16_9 = new Vector3(0.8f, 0.8f, 1f);
 	}
 
 	static void Gameover(GameoverMenu m) {

@@ -27,6 +27,8 @@ public static class Program {
 			string output = Host.Run(line);
 			if (output != null) Console.WriteLine(output);
 		}
+		// The game ends here (a quit, or the end of the input): PlayerPrefs go to their file.
+		PlayerPrefs.Save();
 		return 0;
 	}
 }

@@ -23,6 +23,8 @@ public class FPSCounter : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.T))
         {
             label.enabled = !label.enabled;
+            // The last reading shows at once; a steady rate would otherwise never be written.
+            if (fps >= 0) label.text = "" + fps + " fps";
         }
     }
 

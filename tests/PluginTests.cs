@@ -176,16 +176,26 @@ public class PluginTests : IDisposable
 		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		server.Start();
 		string asked = null;
-		server.BeginGetContext(r =>
+		int requests = 0;
+		AsyncCallback answer = null;
+		answer = r =>
 		{
-			HttpListenerContext context = server.EndGetContext(r);
-			asked = context.Request.Url.AbsolutePath;
-			context.Response.ContentType = "image/png";
-			context.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			context.Response.Close();
-		}, null);
+			try
+			{
+				HttpListenerContext context = server.EndGetContext(r);
+				asked = context.Request.Url.AbsolutePath;
+				requests++;
+				context.Response.ContentType = "image/png";
+				context.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+				context.Response.Close();
+				server.BeginGetContext(answer, null);
+			}
+			catch (ObjectDisposedException) { }
+			catch (HttpListenerException) { }
+		};
+		server.BeginGetContext(answer, null);
 		Environment.SetEnvironmentVariable("EGYXOS_WWW_BASE", "http://127.0.0.1:" + port);
-		string shown = "";
+		string shown = "", again = "";
 		try
 		{
 			Profile("served", "googlePlayGamesShow", 0);
@@ -195,6 +205,15 @@ public class PluginTests : IDisposable
 				Thread.Sleep(20);
 				shown = Run("wait 0.1", "show");
 			}
+			Assert.Contains("menus: mainMenu\n", Run("wait 1", "click closeButton", "wait 5", "show"));
+			// Quit with Escape: the month's magazine, seen, does not open at the next start.
+			Run("key escape");
+			Host.Start(null, "Italian");
+			for (int i = 0; i < 40; i++)
+			{
+				Thread.Sleep(20);
+				again = Run("wait 0.1", "show");
+			}
 		}
 		finally
 		{
@@ -203,7 +222,8 @@ public class PluginTests : IDisposable
 		DateTime now = DateTime.Now;
 		Assert.Equal("/app/overlay-magazine/" + now.Year + "-" + now.Month + ".png", asked);
 		Assert.Contains("menus: mainMenu, magazineMenu\n", shown);
-		Assert.Contains("menus: mainMenu\n", Run("wait 1", "click closeButton", "wait 5", "show"));
+		Assert.Contains("menus: mainMenu\n", again);
+		Assert.Equal(1, requests);
 
 		// The same address with nothing listening.
 		Profile("unserved", "googlePlayGamesShow", 0);

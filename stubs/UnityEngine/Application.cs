@@ -24,7 +24,12 @@ namespace UnityEngine
 		static SystemLanguage DefaultLanguage() =>
 			Enum.TryParse(Environment.GetEnvironmentVariable("EGYXOS_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
 
-		public static void Quit() => Engine.quitRequested = true;
+		// As the player does on quitting, PlayerPrefs are written to their file.
+		public static void Quit()
+		{
+			Engine.quitRequested = true;
+			PlayerPrefs.Save();
+		}
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
 		{

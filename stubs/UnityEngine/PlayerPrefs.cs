@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's PlayerPrefs: an int/string store in memory; Save writes it to the text file at PlayerPrefs.path (env var EGYXOS_PREFS, null = memory only).
+// Stand-in for UnityEngine's PlayerPrefs: an int/string store in memory; Save, and a quit, write it to the text file at PlayerPrefs.path (env var EGYXOS_PREFS, null = memory only).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
