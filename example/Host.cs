@@ -129,6 +129,16 @@ public static class Host {
 		StringBuilder s = new StringBuilder();
 		EgyxosGame game = Object.FindObjectOfType<EgyxosGame>();
 		if (game != null) s.Append("state: ").Append(game.currentState == null ? "none" : game.currentState.GetType().Name).Append('\n');
+		// The track piece Leo runs on and the ones it leads to, as the player sees them ahead.
+		TrackPathFollower path = game != null && game.leo != null ? game.leo.GetPathFollower() : null;
+		TrackPiece piece = path != null && path.GetCurrentNode() != null ? path.GetCurrentNode().GetComponentInParent<TrackPiece>() : null;
+		if (piece != null) {
+			List<string> next = new List<string>();
+			foreach (TrackLinkNodeGroup g in piece.nodeGroups)
+				foreach (TrackNode n in g.IsEnd() ? g.centerNode.endLinkNodes : new List<TrackNode>())
+					if (n.GetComponentInParent<TrackPiece>() != null) next.Add(n.GetComponentInParent<TrackPiece>().name.Replace("(Clone)", ""));
+			s.Append("track: ").Append(piece.name.Replace("(Clone)", "")).Append(", then ").Append(string.Join(" or ", next)).Append('\n');
+		}
 		if (Object.FindObjectOfType<SplashScreen>() != null) s.Append("splash screen\n");
 		LabyrinthExternal le = Object.FindObjectOfType<LabyrinthExternal>();
 		if (le != null && le.externalCamera.gameObject.activeInHierarchy) {
