@@ -187,7 +187,7 @@ public static partial class MainScene {
 		return p;
 	}
 
-	// A way out to the side through these nodes; the next piece starts at, turned by yaw.
+	// A way out to the side through these nodes; the next piece starts at `at`, turned by yaw.
 	static TrackLinkNodeGroup Exit(string name, Transform piece, TrackNode left, TrackNode center, TrackNode right, Vector3 at, float yaw) {
 		TrackLinkNodeGroup g = B.Child<TrackLinkNodeGroup>(name, piece);
 		g.leftNode = left;
@@ -200,7 +200,8 @@ public static partial class MainScene {
 
 	/// <summary>A pit across the lanes: floor before and after the gap, the "Ravine" trigger over it
 	/// (where Leo stands only on floor) and the "Abyss" below it. A super run jumps at the marker and
-	/// may not jump or slide by itself on the way to it.</summary>
+	/// may not jump or slide by itself on the way to it. The floor runs on long enough past the gap
+	/// that a fall has ended the run before Leo's path leaves the piece, which counts it as passed.</summary>
 	static TrackPiece Pit() {
 		const float length = 36, edge = 8, gap = 4;
 		TrackPiece p = NewPiece("Pit", 2);
