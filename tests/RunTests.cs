@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Commands;
 
-// The run (issue 4), played from the main menu with the default seed.
+// The run (issue 4), played from the main menu with the default seed or the one a test names.
 public class RunTests
 {
 	const int seed = 0;
@@ -210,7 +210,7 @@ public class RunTests
 		Assert.True(game.hitSound.isPlaying);
 		Assert.False(game.metalHitSound.isPlaying);
 
-		// The same, with a tap: the beam kills it; then the next iron ball, not dodged, kills Leo.
+		// The same, with a tap: the beam kills it; then a rock beam, not slid under, kills Leo.
 		game = Play(0, 78);
 		Until(ScorpionAhead);
 		Run("tap");
