@@ -133,11 +133,13 @@ public static class Host {
 		TrackPathFollower path = game != null && game.leo != null ? game.leo.GetPathFollower() : null;
 		TrackPiece piece = path != null && path.GetCurrentNode() != null ? path.GetCurrentNode().GetComponentInParent<TrackPiece>() : null;
 		if (piece != null) {
-			List<string> next = new List<string>();
+			List<string> pieces = new List<string> { piece.name };
 			foreach (TrackLinkNodeGroup g in piece.nodeGroups)
-				foreach (TrackNode n in g.IsEnd() ? g.centerNode.endLinkNodes : new List<TrackNode>())
-					if (n.GetComponentInParent<TrackPiece>() != null) next.Add(n.GetComponentInParent<TrackPiece>().name.Replace("(Clone)", ""));
-			s.Append("track: ").Append(piece.name.Replace("(Clone)", "")).Append(", then ").Append(string.Join(" or ", next)).Append('\n');
+				if (g.IsEnd())
+					foreach (TrackNode n in g.centerNode.endLinkNodes)
+						if (n.GetComponentInParent<TrackPiece>() is TrackPiece next) pieces.Add(next.name);
+			string track = "track: " + pieces[0] + ", then " + string.Join(" or ", pieces.GetRange(1, pieces.Count - 1));
+			s.Append(track.Replace("(Clone)", "")).Append('\n');
 		}
 		if (Object.FindObjectOfType<SplashScreen>() != null) s.Append("splash screen\n");
 		LabyrinthExternal le = Object.FindObjectOfType<LabyrinthExternal>();

@@ -50,7 +50,7 @@ public static partial class MainScene {
 		game.trackPiecesPrefab = new TrackPiece[] { corridor, stairsPiece, door, rightTurn,
 			Corner("LeftTurn", true, false, "Impact", TriggerSpeedRunType.ROTATE_LEFT),
 			Corner("Junction", true, true, "Impact", TriggerSpeedRunType.ROTATE_LEFT_ROTATE_RIGHT),
-			Corner("SecretPassage", false, true, "SecretPassage", TriggerSpeedRunType.ROTATE_RIGHT_SLIDE), sideExit, Pit() };
+			Corner("SecretPassage", false, true, "SecretPassage", TriggerSpeedRunType.ROTATE_RIGHT_SLIDE), sideExit, Pit(), MakeFirePiece() };
 
 		Spikes spikes = MakeSpikes();
 		ObstacleRockBeam beam = MakeBeam();

@@ -2,14 +2,12 @@ using UnityEngine;
 using B = Build;
 
 // The game scene's traps and scene components (issue 11): the rock ball and the spike field join
-// the obstacle sets, a piece with a fire trap joins the track pieces, the start sound speaks the
-// language of the settings and a light eases after Leo.
+// the obstacle sets, the start sound speaks the language of the settings and a light eases after
+// Leo; the piece with a fire trap is one of the track pieces.
 public static partial class MainScene {
 	static void Traps(EgyxosGame game) {
 		foreach (Obstacle o in new Obstacle[] { MakeRockBall(), MakeSpikeField() })
 			game.obstacles.Add(new EgyxosGame.ObstalceSequence { obstacles = new Obstacle[] { o } });
-		System.Array.Resize(ref game.trackPiecesPrefab, game.trackPiecesPrefab.Length + 1);
-		game.trackPiecesPrefab[game.trackPiecesPrefab.Length - 1] = MakeFirePiece();
 
 		// The voice at the start of a run and of a super run: English by default.
 		game.startSound = B.Child<AudioSource>("startSound", game.transform);

@@ -35,8 +35,11 @@ public class RunTests
 			string swipe = piece == null || piece == passed ? null : (piece.turnLeft || piece.turnRight) && !piece.turnOnlyOnSide
 				? (piece.turnRight ? "right" : "left") : piece.abyssPiece && Ahead("Abyss") < 5 ? "up" : null;
 			if (swipe == null) Host.Step();
-			else Host.Swipe(swipe);
-			if (swipe != null) passed = piece;
+			else
+			{
+				Host.Swipe(swipe);
+				passed = piece;
+			}
 		}
 		Assert.True(done());
 	}
@@ -95,9 +98,8 @@ public class RunTests
 	// A pickup laid on Leo's lane, ahead metres in front of him, as the track lays them.
 	static void Place(Collectible prefab, float ahead)
 	{
-		TrackPathFollower path = Game.leo.GetPathFollower();
 		Collectible c = UnityEngine.Object.Instantiate(prefab);
-		c.transform.position = path.GetPosition() + path.GetFollowerForward() * ahead;
+		Lay(c, ahead);
 		c.gameObject.SetActive(true);
 	}
 
