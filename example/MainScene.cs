@@ -160,7 +160,8 @@ public static partial class MainScene {
 	/// nodes along that side, its nextNode a lane beyond, facing out; straight on, the last row is the
 	/// end group. Ahead of the last row stands a wall ("Impact"), a low secret passage
 	/// ("SecretPassage", passed sliding, after which the way goes straight on) or nothing (straight
-	/// on). A marker on the approach tells a super run how to pass.</summary>
+	/// on). A marker on the approach tells a super run how to pass: a slide begun on it lasts into the
+	/// secret passage, and a turn begun on it is made at the first row.</summary>
 	static TrackPiece Corner(string name, bool left, bool right, string ahead, TriggerSpeedRunType steer) {
 		const float approach = 8;
 		TrackPiece p = NewPiece(name, 2);
@@ -183,7 +184,7 @@ public static partial class MainScene {
 		p.nodeGroups = groups.ToArray();
 		// A piece with more than one way out ends its sequence, so each way gets a branch.
 		p.lastPiece = groups.Count > 2;
-		Block("steer", t, 3, 2, 1, 2, "TriggerSuperRun").AddComponent<TriggerSpeedRun>().type = steer;
+		Block("steer", t, 5, 2, 1, 2, "TriggerSuperRun").AddComponent<TriggerSpeedRun>().type = steer;
 		return p;
 	}
 

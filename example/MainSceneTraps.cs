@@ -49,12 +49,13 @@ public static partial class MainScene {
 
 	// A plain piece with fire jets across its lanes, lit 1.5 s and out 2 s: jump them or pass while
 	// they are out. One a sequence, away from the obstacles, once the run has sped up (about 40 s).
+	// The jets stand far enough into the piece that a super run, jumping at the marker, clears them.
 	static TrackPiece MakeFirePiece() {
 		TrackPiece p = Piece("FireTrap", plain, 2);
 		p.waitPiece = true;
 		p.gameLevelExit = 1.15f;
 		FireTrapControl trap = B.Child<FireTrapControl>("fireTrap", p.transform);
-		trap.transform.localPosition = new Vector3(0, 0, plain / 4);
+		trap.transform.localPosition = new Vector3(0, 0, plain * 3 / 4);
 		trap.fireTimeActive = true;
 		trap.onTime = 1.5f;
 		trap.offTime = 2f;
@@ -68,6 +69,7 @@ public static partial class MainScene {
 		fire.height = 3 * lane + 1;
 		fire.isTrigger = true;
 		fire.gameObject.tag = "Impact";
+		Block("steer", p.transform, 1.5f, 1, 1, 2, "TriggerSuperRun").AddComponent<TriggerSpeedRun>().type = TriggerSpeedRunType.JUMP;
 		return p;
 	}
 }

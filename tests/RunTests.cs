@@ -403,6 +403,44 @@ public class RunTests
 		Assert.Equal(game.statePlay, game.currentState);
 	}
 
+	[Fact]
+	public void ASuperRunSlidesThroughTheSecretPassageOrTurnsThereAndJumpsALitFireTrap()
+	{
+		// Seed 8: past the right turn (Leo in the right lane), the secret passage ahead.
+		foreach (bool centre in new[] { true, false })
+		{
+			EgyxosGame game = Play(0, 8);
+			Until(() => On("RightTurn"));
+			Until(() => !On("RightTurn"));
+			if (centre) Run("swipe left");
+			Place(game.waterGemPrefab, 3);
+			Place(game.airGemPrefab, 4);
+			Place(game.fireGemPrefab, 5);
+			Vector3 ahead = Heading;
+			Until(() => On("SecretPassage"), false);
+			Assert.True(game.leo.IsSuperRunActive());
+			Until(() => !On("SecretPassage"), false);
+			Assert.Equal(game.statePlay, game.currentState);
+			Assert.Equal(centre, (Heading - ahead).magnitude < 0.01f);
+		}
+
+		// The track's fire piece laid ahead, its jets lit as Leo comes by.
+		EgyxosGame run = Play();
+		Place(run.waterGemPrefab, 3);
+		Place(run.airGemPrefab, 4);
+		Place(run.fireGemPrefab, 5);
+		Steer(0.5f);
+		TrackPiece fire = UnityEngine.Object.Instantiate(run.trackPiecesPrefab.First(p => p.name == "FireTrap"));
+		Lay(fire, 15);
+		fire.gameObject.SetActive(true);
+		Transform jets = fire.GetComponentInChildren<FireTrapControl>().transform;
+		ParticleEmitter flame = jets.GetComponentInChildren<ParticleEmitter>();
+		Until(() => run.leo.transform.InverseTransformPoint(jets.position).z < 0, false);
+		Assert.True(flame.emit);
+		Until(() => run.leo.transform.InverseTransformPoint(jets.position).z < -2, false);
+		Assert.Equal(run.statePlay, run.currentState);
+	}
+
 	// The traps and scene components that the scenes place (issue 11).
 
 	[Fact]
