@@ -103,6 +103,14 @@ public class RunTests
 		c.gameObject.SetActive(true);
 	}
 
+	// The three gems laid on Leo's lane, 3 to 5 m ahead: collected, they start a super run.
+	static void Gems(EgyxosGame game)
+	{
+		Place(game.waterGemPrefab, 3);
+		Place(game.airGemPrefab, 4);
+		Place(game.fireGemPrefab, 5);
+	}
+
 	[Fact]
 	public void TheFirstRunTeachesEachGestureInTurnAndTheNextRunSkipsTheTutorial()
 	{
@@ -179,9 +187,7 @@ public class RunTests
 		Assert.Contains("points " + game.points + "  multiplier 2\n", shown);
 
 		// The three gems: a super run, over after its ten seconds.
-		Place(game.waterGemPrefab, 3);
-		Place(game.airGemPrefab, 4);
-		Place(game.fireGemPrefab, 5);
+		Gems(game);
 		Steer(1);
 		Assert.True(leo.IsSuperRunActive());
 		Assert.Equal(0, game.waterGemCount + game.airGemCount + game.fireGemCount);
@@ -392,9 +398,7 @@ public class RunTests
 	{
 		// Seed 1: a pit, then a left turn.
 		EgyxosGame game = Play(0, 1);
-		Place(game.waterGemPrefab, 3);
-		Place(game.airGemPrefab, 4);
-		Place(game.fireGemPrefab, 5);
+		Gems(game);
 		Until(() => On("LeftTurn"), false);
 		Assert.True(game.leo.IsSuperRunActive());
 		Until(() => !On("LeftTurn"), false);
@@ -413,9 +417,7 @@ public class RunTests
 			Until(() => On("RightTurn"));
 			Until(() => !On("RightTurn"));
 			if (centre) Run("swipe left");
-			Place(game.waterGemPrefab, 3);
-			Place(game.airGemPrefab, 4);
-			Place(game.fireGemPrefab, 5);
+			Gems(game);
 			Vector3 ahead = Heading;
 			Until(() => On("SecretPassage"), false);
 			Assert.True(game.leo.IsSuperRunActive());
@@ -426,9 +428,7 @@ public class RunTests
 
 		// The track's fire piece laid ahead, its jets lit as Leo comes by.
 		EgyxosGame run = Play();
-		Place(run.waterGemPrefab, 3);
-		Place(run.airGemPrefab, 4);
-		Place(run.fireGemPrefab, 5);
+		Gems(run);
 		Steer(0.5f);
 		TrackPiece fire = UnityEngine.Object.Instantiate(run.trackPiecesPrefab.First(p => p.name == "FireTrap"));
 		Lay(fire, 15);
