@@ -52,6 +52,8 @@ public static partial class MainScene {
 	// The jets stand far enough into the piece that a super run, jumping at the marker, clears them.
 	static TrackPiece MakeFirePiece() {
 		TrackPiece p = Piece("FireTrap", plain, 2);
+		// No obstacle spawns: no obstacle set is laid on the piece, only its coins.
+		p.enemyObstalcesSpawns = new Transform[0];
 		p.waitPiece = true;
 		p.gameLevelExit = 1.15f;
 		FireTrapControl trap = B.Child<FireTrapControl>("fireTrap", p.transform);

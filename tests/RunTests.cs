@@ -426,8 +426,19 @@ public class RunTests
 			Assert.Equal(centre, (Heading - ahead).magnitude < 0.01f);
 		}
 
+		// Seed 5, a super run kept up until the track lays a fire piece (after about 55 s): no
+		// obstacle stands on it.
+		EgyxosGame run = Play(0, 5);
+		Func<TrackPiece> laid = () => UnityEngine.Object.FindObjectsOfType<TrackPiece>().FirstOrDefault(p => p.name.StartsWith("FireTrap"));
+		Until(() =>
+		{
+			if (!run.leo.IsSuperRunActive()) Gems(run);
+			return laid() != null;
+		}, false);
+		Assert.Empty(laid().GetComponentsInChildren<Obstacle>());
+
 		// The track's fire piece laid ahead, its jets lit as Leo comes by.
-		EgyxosGame run = Play();
+		run = Play();
 		Gems(run);
 		Steer(0.5f);
 		TrackPiece fire = UnityEngine.Object.Instantiate(run.trackPiecesPrefab.First(p => p.name == "FireTrap"));
