@@ -76,7 +76,8 @@ public class Bat : Enemy
 		} else {
 			if (status == Status.ATTACKING) {
 				batAnimation.Attack();
-				attackSound.Play();
+				if (!attackSound.isPlaying)
+					attackSound.Play();
 			} else {
 				diff.y = 0;
 				Vector3 forward = diff.normalized;

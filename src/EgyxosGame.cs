@@ -592,8 +592,7 @@ public class EgyxosGame: MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pulses twice between glow and normal, then settles on normal. The second segment goes to 5,
-	/// which is darker than normal.
+	/// Pulses twice between glow and normal, then settles on normal.
 	/// </summary>
 	public void GlowOut()
 	{
@@ -603,7 +602,7 @@ public class EgyxosGame: MonoBehaviour
 		vignetting = NORMAL_VIGNETTING;
 		DG.Tweening.Sequence sequence = DG.Tweening.DOTween.Sequence();
 		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, vignettingEffect.vignetting, NORMAL_VIGNETTING, 0.15f).SetEase(DG.Tweening.Ease.InOutSine));
-		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, NORMAL_VIGNETTING, 5, 0.65f).SetEase(DG.Tweening.Ease.InOutSine));
+		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, NORMAL_VIGNETTING, GLOW_VIGNETTING, 0.65f).SetEase(DG.Tweening.Ease.InOutSine));
 		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, GLOW_VIGNETTING, NORMAL_VIGNETTING, 0.15f).SetEase(DG.Tweening.Ease.InOutSine));
 		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, NORMAL_VIGNETTING, GLOW_VIGNETTING, 0.65f).SetEase(DG.Tweening.Ease.InOutSine));
 		sequence.Append(DG.Tweening.DOTween.To(SetVignetting, GLOW_VIGNETTING, vignetting, 0.15f).SetEase(DG.Tweening.Ease.InOutSine));

@@ -58,6 +58,7 @@ public class FireTrapControl : MonoBehaviour
 		else if(!fireTimeActive)
 		{
 			SetFlame(false);
+			cc.enabled = false;
 		}
 	}
 	

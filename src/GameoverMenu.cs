@@ -191,7 +191,6 @@ public class GameoverMenu : Menu
             if (delta > 0)
             {
                 timer -= delta;
-                multiplierCoins += delta;
                 coins += delta;
                 coinLabel.text = coins.ToString("### ### ### ##0");
 
@@ -201,6 +200,7 @@ public class GameoverMenu : Menu
                 for (int i = 0; i < delta; i++)
                 {
                     points += multiplier * 25;
+                    multiplierCoins++;
 
                     int nextMultiplierThreshold = multiplier * 50;
                     if (multiplierCoins >= nextMultiplierThreshold)

@@ -65,6 +65,7 @@ public class GooglePlayGamesManager
 		if (!authenticatingRequest && !authenticated)
 		{
 			PlayGameServices.authenticate();
+			authenticatingRequest = true;
 		}	
 	}
 

@@ -161,6 +161,7 @@ public class HUD : Menu
     {
         endCallback = callback;
         DisableAllInputs();
+        inputEnabled = false;
 
         DOTween.To(() => panel.alpha, alpha => panel.alpha = alpha, 0f, exitTime).OnComplete(() =>
             {
@@ -381,12 +382,11 @@ public class HUD : Menu
 
     /// <summary>
     /// Puts zero padding before the colour code so the padding draws in the label's base colour.
-    /// For value 42, log10(43) floors to 1, giving six zeros, then the colour, then "42". Negative
-    /// values below -1 make the log NaN.
+    /// For value 42, log10(42) floors to 1, so two digits: five zeros, then the colour, then "42".
     /// </summary>
     private string FormatLabelValue(long value)
     {
-        int num = Mathf.FloorToInt(Mathf.Log10(1 + value));
+        int num = Mathf.FloorToInt(Mathf.Log10(Mathf.Max(1, value))) + 1;
         int numberZeros = digitCount - num;
 
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
@@ -526,6 +526,11 @@ public class HUD : Menu
     /// </summary>
     public void FeedbackShow(FeedbackType type, float fbTime = 5f)
     {
+        // A fade still running is killed, so its completion cannot hide the new feedback.
+        if (feedbackTween != null)
+        {
+            feedbackTween.Kill();
+        }
         feedbackTimer = 0f;
         feedbackOn = true;
 

@@ -111,7 +111,7 @@ public class StatePlay : EgyxosState
 			// cycle.
 			if(number < powerUpShieldBonus && game.leo.IsShieldActive() == false) {
 				game.trackManager.SetCollectibleRandom(game.shieldPrefab);
-			} else if(number < powerUpShieldBonus + powerUpGemBonus && game.leo.IsSuperRunActive() == false) {
+			} else if(number >= powerUpShieldBonus && number < powerUpShieldBonus + powerUpGemBonus && game.leo.IsSuperRunActive() == false) {
 				List<Collectible> collectibleChoose = new List<Collectible>();
 				// Only gem types the player does not yet hold are offered.
 				if(game.waterGemCount < 1) {

@@ -77,7 +77,7 @@ public class StateTutorial : EgyxosState
 				Time.timeScale = 0.0f;
 			} else if(messaggeShow) {
 				game.input.UpdateInput(delta);
-				if((game.input.right && game.leo.Lane == -1) || (game.input.left && game.leo.Lane == 1)) {
+				if((game.input.right && game.leo.Lane != 1) || (game.input.left && game.leo.Lane != -1)) {
 					Time.timeScale = 1.0f;
 					game.menuController.hud.HideMessage();
 					game.menuController.hud.leftArrow.SetActive(false);

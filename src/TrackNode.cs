@@ -39,12 +39,12 @@ public class TrackNode : CachedBehaviour
 
         Vector3 area = Vector3.Cross(firstNodeForward, secondNodeForward);
 
-        // The z of the cross product, with a ±0.1 dead zone. Nearly parallel forwards give 0.
-        if (area.z > 0.1f)
+        // The y of the cross product, with a ±0.1 dead zone. Nearly parallel forwards give 0.
+        if (area.y > 0.1f)
         {
             return 1;
         }
-        else if(area.z < -0.1f)
+        else if(area.y < -0.1f)
         {
             return -1;
         }

@@ -31,6 +31,7 @@ public class MissionTests
 		MissionId[] offered = Offered();
 		Assert.Equal(new[] { MissionId.COINS_50, MissionId.POINTS_1500, MissionId.DISTANCE_200 }, offered);
 		Assert.All(manager.lockedMissions, m => Assert.Equal(1, m.level));
+		MissionCategory points = manager.lockedMissions[1].category;
 
 		manager.Initialize(new List<MissionId> { MissionId.COINS_50, MissionId.POINTS_1500 });
 		offered = Offered();
@@ -38,6 +39,10 @@ public class MissionTests
 		Assert.DoesNotContain(MissionId.COINS_150, offered);
 		Assert.DoesNotContain(MissionId.POINTS_3000, offered);
 		Assert.Equal(MissionId.DISTANCE_200, offered[0]);
+
+		// Past 12000 points the point goals go on rising: 22000 comes before 30000.
+		points.SetUnlockedMissions(new List<MissionId> { MissionId.POINTS_1500, MissionId.POINTS_3000, MissionId.POINTS_4500, MissionId.POINTS_6000, MissionId.POINTS_12000 });
+		Assert.Equal(MissionId.POINTS_22000, points.missions[0].id);
 	}
 
 	[Fact]

@@ -183,7 +183,7 @@ public class RunTests
 		Assert.Equal(2, game.multiplier);
 		shown = Run("show");
 		Assert.Contains("label hud/multiplierLabel: 2\n", shown);
-		Assert.Contains("label hud/coinLabel: " + game.coins.ToString("D8") + "\n", shown);
+		Assert.Contains("label hud/coinLabel: " + game.coins.ToString("D7") + "\n", shown);
 		Assert.Contains("points " + game.points + "  multiplier 2\n", shown);
 
 		// The three gems: a super run, over after its ten seconds.
@@ -201,6 +201,14 @@ public class RunTests
 		Steer(1);
 		Assert.True(leo.IsShieldActive());
 		Assert.Equal(1, game.shieldCount);
+		// A gem taken while the shield's feedback fades out shows its own.
+		HUD hud = game.menuController.hud;
+		Until(() => hud.feedback.alpha == 1);
+		Until(() => hud.feedback.alpha < 1);
+		Place(game.waterGemPrefab, 2);
+		Steer(1);
+		Assert.True(hud.waterGemFeedback.activeInHierarchy);
+		Assert.Equal(1f, hud.feedback.alpha);
 		Until(() => !leo.IsShieldActive());
 		Assert.NotEqual(Leo.LeoStatus.DEAD, leo.status);
 		Assert.Equal(game.statePlay, game.currentState);
@@ -244,12 +252,16 @@ public class RunTests
 		// Each press adds two seconds to its ten.
 		Run("click continueBackground", "click continueBackground", "click continueBackground");
 		Assert.Equal(game.stateContinue, game.currentState);
+		// 60 coins: the tally counts the first 50 at 25 points and the next at 50, a point a metre
+		// and 50 for the coin mission the run reaches.
+		game.coins = 60;
 		Run("click continueBackground", "click continueBackground");
 		Assert.Equal(game.stateGameOver, game.currentState);
 		long coins = game.coins, distance = (long)game.distance, points = game.points;
 		shown = Run("wait 8", "show");
 		Assert.Matches("gameoverMenu/coinLabel: +" + coins + "\n", shown);
 		Assert.Matches("gameoverMenu/distanceLabel: +" + distance + "\n", shown);
+		Assert.Matches("gameoverMenu/pointLabel: +" + (1800 + distance).ToString("### ### ### ##0").Trim() + "\n", shown);
 		shown = Run("click homeButton", "wait 3", "show");
 		Assert.Contains("menus: mainMenu", shown);
 		Assert.Contains("coinCounterLabel: " + (600 + coins).ToString("D7") + "\n", shown);
@@ -477,7 +489,14 @@ public class RunTests
 		Run("wait 0.6");
 		Assert.False(flame.emit);
 		Assert.Equal(game.statePlay, game.currentState);
+		// Switched off while lit, it does no harm.
+		Until(() => flame.emit, false);
+		trap.fireTimeActive = false;
+		Lay(trap, 2);
+		Run("wait 0.6");
+		Assert.Equal(game.statePlay, game.currentState);
 		// Lit, it kills.
+		trap.fireTimeActive = true;
 		Until(() => flame.emit, false);
 		Lay(trap, 2);
 		Until(() => game.currentState != game.statePlay, false);
